@@ -1,0 +1,7 @@
+using System.Windows.Controls;
+using Carpa.Collections;
+using Carpa.Windows.Controls;
+
+namespace Minibusiness.Bill
+{
+}

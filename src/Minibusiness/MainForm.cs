@@ -1,0 +1,35 @@
+using System;
+
+using System.Windows.Controls;
+using Carpa.Collections;
+using Carpa.Windows.Controls;
+using MinibusinessWeb.Common.Model;
+using MinibusinessWeb.Bill.Model;
+using Carpa.Common;
+using Carpa.Utils;
+
+namespace Minibusiness
+{
+    public class MainForm : Form
+    {
+        internal MDIPanel mdiPanel;
+
+        /// <summary>
+        /// Controls are found by name, so these names must match the markup; Action must be a
+        /// MainAction or the cast throws.
+        /// </summary>
+        protected override void InitializeAction()
+        {
+            MenuItem menuItem1 =  GetControl<MenuItem>("__menuItem1");
+            MenuItem menuItem2 = GetControl<MenuItem>("__menuItem2");
+
+            this.mdiPanel = GetControl<MDIPanel>("mdiPanel");
+
+
+            MainAction action = (MainAction)Action;
+            menuItem1.Click += action.DoShowBillList;
+
+            menuItem2.Click += action.DoShowGoodsStockList;
+        }
+    }
+}
