@@ -19,6 +19,7 @@ namespace Minibusiness{
 			XWSelectorManager.RegisterSelector( "dept", typeof(Minibusiness.Selectors.DeptXWSelector) );
 			XWSelectorManager.RegisterSelector( "atype", typeof(Minibusiness.Selectors.AtypeXWSelector) );
 			XWSelectorManager.RegisterSelector( "bill", typeof(Minibusiness.Selectors.BillXWSelector) );
+			XWSelectorManager.RegisterSelector( "userpowers", typeof(Minibusiness.Misc.UserPowersXWSelector) );
 			
 			XWSelectorManager.RegisterSelector( "ptypeClassSelector", typeof(Minibusiness.BaseInfo.PtypeClassSelector) );
 			XWSelectorManager.RegisterSelector( "btypeClassSelector", typeof(Minibusiness.BaseInfo.BtypeClassSelecor) );

@@ -33,7 +33,7 @@ namespace Minibusiness.BaseInfo
             InitializeComponent();
             this.data = data;
             //获取原期初值
-            m_OldIntotal = data.GetValue<ulong>("initotal");
+            m_OldIntotal = data.GetValue<decimal>("initotal");
         }
 
         public IEntity ResultData { get; private set; }
@@ -115,6 +115,8 @@ namespace Minibusiness.BaseInfo
             data.Remove(ATypeModel.ID);
             data[ATypeModel.IsDeleted] = false;
             var edit = new ATypeEdit(data);
+            // A copy starts from no old opening balance, so the whole balance shown is sent.
+            edit.m_OldIntotal = 0;
             edit.operated = operated;
             // Confirmed holds a single delegate, so only the last handler attached is ever called.
             edit.Confirmed += edit.AddAType;
@@ -154,7 +156,7 @@ namespace Minibusiness.BaseInfo
             Confirmed(re as IAType);
         }
 
-        private ulong m_OldIntotal = 0;
+        private decimal m_OldIntotal = 0;
         private void Cancel_Click(object sender, EventArgs e)
         {
             this.Close();

@@ -118,6 +118,8 @@ namespace Minibusiness.BaseInfo
                 data.Remove(BTypeModel.ID);
             }
             var f2 = new BTypeEdit(data);
+            // A copy starts from no old opening balances, so the whole balances shown are sent.
+            f2.oldIniArTotal = f2.oldIniApTotal = 0;
             f2.Operated += operated;
             f2.Comfirmed += f2.AddBtype;
             f2.ShowModal();

@@ -251,6 +251,11 @@ namespace Minibusiness.BaseInfo
                         {
                                 return;
                         }
+                        // A host's check may stop the delete before it is confirmed.
+                        if ( RemoveNodeEventHandler != null && !RemoveNodeEventHandler( this, new TreeNodeRemoveEventArgs( tree.SelectedNode ) ) )
+                        {
+                                return;
+                        }
                         // 询问是否要删除该记录
                         Hotdog<ulong> hotdog = new Hotdog<ulong>();
                         hotdog.Message = "确定要删除该记录吗？";

@@ -66,7 +66,7 @@ namespace Minibusiness.Bill
                                     "BillCode",
                                     "GatheringDate",
                                     "btype",
-                                    "source",
+                                    "sourceBillCode",
                                     "etype",
                                     "summary",
                                     "grid",

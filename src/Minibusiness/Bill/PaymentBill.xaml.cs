@@ -39,8 +39,6 @@ namespace Minibusiness.Bill
             base.Initialize();
             //设置数据对象
             grid.SetEntityType<IBillDetailEx>();
-            //绑定单据实体
-            DataSource = ServerContext["bill"];
             // The source bill picker lists only bills of kind 2.
             sourceBillCode.SelectorPageParams[BillModel.BillKind] = 2;
             //设置日期
@@ -49,6 +47,8 @@ namespace Minibusiness.Bill
             GatheringDate.Value = BillDate.Value;
             //获取单据单号，供显示
             BillCode.Text = ServerContext["usercode"].ToString();
+            //绑定单据实体
+            DataSource = ServerContext["bill"];
             //UI构建
             RefreshUI();
         }
@@ -69,8 +69,7 @@ namespace Minibusiness.Bill
                 "BillCode",
                 "GatheringDate",
                 "btype",
-                "source",
-                "bill",
+                "sourceBillCode",
                 "etype",
                 "summary",
                 "grid",

@@ -24,6 +24,8 @@ namespace Minibusiness.Report
                         // forwards this event to its inner tree only during Init.
                         tree.TreeNodeClick += tree_TreeNodeClick;
                         tree.RemoveNodeEventHandler += tree_RemoveNodeEventHandler;
+                        // Deleting a class is checked for goods still under it, as in the goods list.
+                        this.tree.RemovingNode += Service.IsIncludeGoods;
                         // Passes the root id to the page as "nodeid".
                         PageParams["nodeid"] = tree.RootId;
                 }
