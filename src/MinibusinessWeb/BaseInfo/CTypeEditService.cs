@@ -1,0 +1,21 @@
+using MinibusinessWeb.DbHelp;
+using MinibusinessWeb.DbHelp.ORMModel.Proxy;
+
+namespace MinibusinessWeb.BaseInfo
+{
+    public class CTypeEditService
+    {
+        /// <summary>Stores the class; its parent has one child more.</summary>
+        public IClass AddNode(IClass data)
+        {
+            IClass stored = BaseData.Add<IClass>("class", CTypeListService.Select, data);
+            DbHelper.Execute("update class set sonnum = sonnum + 1 where id = @p0", stored.ParentID);
+            return stored;
+        }
+
+        public void UpdateNode(IClass data)
+        {
+            BaseData.Update<IClass>("class", CTypeListService.Select, data);
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using Carpa.Net;
+using MinibusinessWeb.DbHelp.ORMModel.Proxy;
+
+namespace MinibusinessWeb.BaseInfo.Proxy
+{
+    public class KTypeEditServiceProxy : WebServiceProxy
+    {
+        readonly KTypeEditService service = new KTypeEditService();
+
+        public void AddKTpe(IKType data, WebServiceSucceedEventHandler<IKType> onSuccess)
+        {
+            Invoke(() => service.AddKTpe(data), onSuccess);
+        }
+
+        public void UpdateKType(IKType data, WebServiceSucceedEventHandler onSuccess)
+        {
+            Invoke(() => service.UpdateKType(data), onSuccess);
+        }
+    }
+}
