@@ -61,6 +61,29 @@ create table if not exists goodsstock (
 -- what the condition dialogs keep (date range, warehouse)
 create table if not exists setting (name text primary key, value text);
 
+-- the rights an operator has: one row a page of the main menu
+create table if not exists privilege (id integer primary key autoincrement, name text, page text);
+insert or ignore into privilege (id, name, page) values
+    (1, '账户', 'BaseInfo/ATypeList.xaml'),
+    (2, '往来单位', 'BaseInfo/BTypeList.xaml'),
+    (3, '职员', 'BaseInfo/ETypeList.xaml'),
+    (4, '部门', 'BaseInfo/DeptList.xaml'),
+    (5, '仓库', 'BaseInfo/KTypeList.xaml'),
+    (6, '商品', 'BaseInfo/PTypeList.xaml'),
+    (7, '操作员', 'Misc/UserPowers.xaml'),
+    (8, '库存信息', 'Report/GoodsStockList.xaml'),
+    (9, '单据列表', 'Bill/BillList.xaml'),
+    (10, '库存盘点', 'Report/GoodsStockInventoryList.xaml'),
+    (11, '进货单', 'Bill/BuyBill.xaml'),
+    (12, '进货退货单', 'Bill/ReturnBuyBill.xaml'),
+    (13, '销售单', 'Bill/SaleBill.xaml'),
+    (14, '销售退货单', 'Bill/SaleBackBill.xaml'),
+    (15, '收款单', 'Bill/GatheringBill.xaml'),
+    (16, '付款单', 'Bill/PaymentBill.xaml'),
+    (17, '调拨单', 'Bill/TransferBill.xaml'),
+    (18, '入库单', 'Bill/StockInBill.xaml'),
+    (19, '出库单', 'Bill/StockOutBill.xaml');
+
 -- a first start: the root of each class tree and one operator (admin / admin)
 insert or ignore into class (id, usercode, fullname, name, parentid, level, kind) values (1, '00', '全部商品', '全部商品', 0, 1, 0);
 insert or ignore into class (id, usercode, fullname, name, parentid, level, kind) values (2, '00', '全部单位', '全部单位', 0, 1, 1);
