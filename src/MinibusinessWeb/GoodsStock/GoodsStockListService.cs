@@ -11,7 +11,7 @@ namespace MinibusinessWeb.GoodsStock
             return Stock(queryParams.GetValue<ulong>("ptypeid"), queryParams.GetValue<ulong>("ktypeid"));
         }
 
-        /// <summary>Stock rows (id, ptypeid, ktypeid, qty) with the goods' recentprice as price and the goods' and warehouse's code and name.</summary>
+        /// <summary>Stock rows (id, ptypeid, ktypeid, qty) with the goods' recentprice as price, the goods' code and name and the warehouse's name.</summary>
         internal static IHashObjectList Stock(ulong classId, ulong ktypeId)
         {
             return DbHelper.Query(
