@@ -71,6 +71,19 @@ namespace Minibusiness.Tests
         }
 
         [Fact]
+        public void StockReportTreeDeletesOnlyAClassWithoutGoods()
+        {
+            ulong pens = GoodsClass("笔", 1), empty = GoodsClass("空", 1);
+            Goods("P1", pens, Warehouse("主仓"), 1);
+            var proxy = new GoodsStockListServiceProxy();
+            // GoodsStockList hands IsIncludeGoods to its tree as the check before a class is deleted.
+            Assert.Throws<Carpa.Common.AbortException>(() => proxy.IsIncludeGoods(pens, result => { }));
+            bool? answer = null;
+            proxy.IsIncludeGoods(empty, result => answer = result);
+            Assert.False(answer);
+        }
+
+        [Fact]
         public void StockCountListsTheWarehouseAtRecentPrices()
         {
             ulong main = Warehouse("主仓"), other = Warehouse("分仓");

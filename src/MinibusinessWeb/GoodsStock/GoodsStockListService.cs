@@ -1,4 +1,5 @@
 using Carpa.Collections;
+using MinibusinessWeb.BaseInfo;
 using MinibusinessWeb.DbHelp;
 
 namespace MinibusinessWeb.GoodsStock
@@ -9,6 +10,12 @@ namespace MinibusinessWeb.GoodsStock
         public IHashObjectList GetPagerData(IHashObject queryParams)
         {
             return Stock(queryParams.GetValue<ulong>("ptypeid"), queryParams.GetValue<ulong>("ktypeid"));
+        }
+
+        /// <summary>The report's class tree deletes a class only when it holds no goods, as the goods list does.</summary>
+        public bool IsIncludeGoods(ulong classId)
+        {
+            return new PTypeListService().IsIncludeGoods(classId);
         }
 
         /// <summary>Stock rows (id, ptypeid, ktypeid, qty) with the goods' recentprice as price, the goods' code and name and the warehouse's name.</summary>

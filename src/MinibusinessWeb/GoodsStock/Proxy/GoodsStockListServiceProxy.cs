@@ -11,5 +11,10 @@ namespace MinibusinessWeb.GoodsStock.Proxy
         {
             return service.GetPagerData(queryParams);
         }
+
+        public void IsIncludeGoods(ulong classId, WebServiceSucceedEventHandler<bool> onSuccess)
+        {
+            Invoke(() => service.IsIncludeGoods(classId), onSuccess);
+        }
     }
 }
