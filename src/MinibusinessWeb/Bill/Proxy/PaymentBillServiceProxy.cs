@@ -1,0 +1,7 @@
+namespace MinibusinessWeb.Bill.Proxy
+{
+    public class PaymentBillServiceProxy : GatheringBillServiceProxy
+    {
+        public PaymentBillServiceProxy() : base(new PaymentBillService()) { }
+    }
+}

@@ -1,0 +1,33 @@
+using Carpa.Collections;
+using Carpa.Net;
+using MinibusinessWeb.DbHelp.ORMModel.Proxy;
+
+namespace MinibusinessWeb.Bill.Proxy
+{
+    public class SaleBillServiceProxy : BillPageServiceProxy
+    {
+        readonly SaleBillService service;
+
+        public SaleBillServiceProxy() : this(new SaleBillService()) { }
+
+        protected SaleBillServiceProxy(SaleBillService service) : base(service)
+        {
+            this.service = service;
+        }
+
+        public void CreateBill(IBill bill, WebServiceSucceedEventHandler<IHashObject> onSuccess)
+        {
+            Invoke(() => service.CreateBill(bill), onSuccess);
+        }
+
+        public void UpdateBill(IBill bill, WebServiceSucceedEventHandler<IHashObject> onSuccess)
+        {
+            Invoke(() => service.UpdateBill(bill), onSuccess);
+        }
+
+        public void SaveDraft(IBill bill, WebServiceSucceedEventHandler<IHashObject> onSuccess)
+        {
+            Invoke(() => service.SaveDraft(bill), onSuccess);
+        }
+    }
+}
