@@ -19,7 +19,7 @@ namespace MinibusinessWeb.Bill
     {
         const int Draft = 1, Posted = 2, Settled = 3;
 
-        const string HeaderSql = "select b.*, b.kind billtype, bt.fullname btypename, et.fullname etypename from billindex b"
+        const string HeaderSql = "select b.*, bt.fullname btypename, et.fullname etypename from billindex b"
             + " left join btype bt on bt.id = b.btypeid left join etype et on et.id = b.etypeid";
 
         /// <summary>How posting a line moves the stock of its warehouse; a transfer moves it from ktypeid to ktypeid2.</summary>
@@ -102,7 +102,8 @@ namespace MinibusinessWeb.Bill
             row["billcode"] = row["usercode"];
             row["billdate"] = row.GetValue<DateTime?>("date");
             row["gatheringdate"] = row.GetValue<DateTime?>("gatheringdate");
-            row["billkind"] = row.GetValue<int>("kind");
+            row["billkind"] = row["kind"] = row["billtype"] = row.GetValue<int>("kind");
+            row["state"] = row.GetValue<int>("state");
             row["billmode"] = mode;
         }
 
