@@ -24,6 +24,19 @@ namespace Carpa.Collections
                 this[keys[i]] = values[i];
         }
 
+        /// <summary>A missing key reads as null.</summary>
+        public new object this[string key]
+        {
+            get { object value; return TryGetValue(key, out value) ? value : null; }
+            set { base[key] = value; }
+        }
+
+        object IDictionary<string, object>.this[string key]
+        {
+            get { return this[key]; }
+            set { this[key] = value; }
+        }
+
         public T GetValue<T>(string key)
         {
             object value;
