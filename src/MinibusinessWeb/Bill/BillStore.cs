@@ -19,8 +19,11 @@ namespace MinibusinessWeb.Bill
     {
         const int Draft = 1, Posted = 2, Settled = 3;
 
-        const string HeaderSql = "select b.*, bt.fullname btypename, et.fullname etypename from billindex b"
-            + " left join btype bt on bt.id = b.btypeid left join etype et on et.id = b.etypeid";
+        /// <summary>The header with the names its selector edits show (bfullname for btypeid …).</summary>
+        const string HeaderSql = "select b.*, bt.fullname btypename, et.fullname etypename, bt.fullname bfullname, et.fullname efullname,"
+            + " dp.fullname dfullname, kt.fullname kfullname, k2.fullname kfullname2, at.fullname afullname from billindex b"
+            + " left join btype bt on bt.id = b.btypeid left join etype et on et.id = b.etypeid left join dept dp on dp.id = b.deptid"
+            + " left join ktype kt on kt.id = b.ktypeid left join ktype k2 on k2.id = b.ktypeid2 left join atype at on at.id = b.atypeid";
 
         /// <summary>How posting a line moves the stock of its warehouse; a transfer moves it from ktypeid to ktypeid2.</summary>
         static readonly Dictionary<BillKind, int> stockWay = new Dictionary<BillKind, int>
