@@ -21,7 +21,8 @@ namespace MinibusinessWeb.Bill
 
         /// <summary>The header with the names its selector edits show (bfullname for btypeid …).</summary>
         const string HeaderSql = "select b.*, bt.fullname btypename, et.fullname etypename, bt.fullname bfullname, et.fullname efullname,"
-            + " dp.fullname dfullname, kt.fullname kfullname, k2.fullname kfullname2, at.fullname afullname from billindex b"
+            + " dp.fullname dfullname, kt.fullname kfullname, k2.fullname kfullname2, at.fullname afullname, sb.usercode sourcebillcode"
+            + " from billindex b left join billindex sb on sb.id = b.sourceid"
             + " left join btype bt on bt.id = b.btypeid left join etype et on et.id = b.etypeid left join dept dp on dp.id = b.deptid"
             + " left join ktype kt on kt.id = b.ktypeid left join ktype k2 on k2.id = b.ktypeid2 left join atype at on at.id = b.atypeid";
 
@@ -74,8 +75,8 @@ namespace MinibusinessWeb.Bill
 
         public static IList Details(ulong id)
         {
-            return (IList)DbHelper.Query("select d.*, p.usercode pusercode, p.fullname pfullname, k.fullname kfullname from billdetail d"
-                + " left join ptype p on p.id = d.ptypeid left join ktype k on k.id = d.ktypeid where d.billid = @p0 order by d.id", id);
+            return (IList)DbHelper.Query("select d.*, p.usercode pusercode, p.fullname pfullname, k.fullname kfullname, a.fullname afullname from billdetail d"
+                + " left join ptype p on p.id = d.ptypeid left join ktype k on k.id = d.ktypeid left join atype a on a.id = d.atypeid where d.billid = @p0 order by d.id", id);
         }
 
         /// <summary>Header rows for the lists; each also carries billid and the keys a bill page binds.</summary>

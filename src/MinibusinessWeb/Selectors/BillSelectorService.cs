@@ -6,7 +6,7 @@ namespace MinibusinessWeb.Selectors
 {
     /// <summary>
     /// The source bills a gathering (page param billkind 1: sale bills) or a payment (2: buy bills) can settle:
-    /// the posted bills of the unit btypeid, each with its id as sourceid and its number as usercode.
+    /// the posted bills of the unit btypeid, each with its id as sourceid and its number as usercode and sourcebillcode (what the picker shows).
     /// </summary>
     public class BillSelectorService
     {
@@ -15,7 +15,10 @@ namespace MinibusinessWeb.Selectors
             var kind = queryParams.GetValue<int>("billkind") == 1 ? BillKind.Sale : BillKind.Buy;
             var rows = BillStore.Headers("b.kind = @p0 and b.state = 2 and (@p1 = 0 or b.btypeid = @p1)", kind, queryParams.GetValue<ulong>("btypeid"));
             foreach (var row in rows)
+            {
                 row["sourceid"] = row["id"];
+                row["sourcebillcode"] = row["usercode"];
+            }
             return rows;
         }
     }
