@@ -1,7 +1,6 @@
 using Carpa.Windows;
 using Carpa.Windows.Controls;
 using Carpa.Windows.Common;
-using Minibusiness.System;
 
 namespace Minibusiness{
 	public class App: Carpa.Windows.Application {

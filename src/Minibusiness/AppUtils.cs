@@ -5,7 +5,6 @@ using Carpa.Windows.Controls;
 using Carpa.Common;
 using MinibusinessWeb.Common.Model;
 using MinibusinessWeb.Bill.Proxy;
-using MinibusinessWeb.Common.Proxy;
 
 namespace Minibusiness
 {

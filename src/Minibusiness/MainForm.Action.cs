@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using Carpa.Windows.Controls.TopNav;
 
 using Carpa.Windows.Controls;
 using Carpa.Windows.Common;

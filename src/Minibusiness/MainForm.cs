@@ -4,9 +4,7 @@ using System.Windows.Controls;
 using Carpa.Collections;
 using Carpa.Windows.Controls;
 using MinibusinessWeb.Common.Model;
-using MinibusinessWeb.Bill.Model;
 using Carpa.Common;
-using Carpa.Utils;
 
 namespace Minibusiness
 {

@@ -1,7 +1,6 @@
 using Carpa.Windows.Framework;
 using Carpa.Windows.Controls.XiWa;
 using Minibusiness.BaseInfo;
-using Minibusiness.Batch;
 using Minibusiness.Bill;
 
 namespace Minibusiness{

@@ -7,7 +7,6 @@ using Carpa.Net;
 using Carpa.Windows;
 using Carpa.Windows.Common;
 using Carpa.Windows.Controls;
-using Carpa.Windows.Controls.Extensions;
 using Minibusiness.Common;
 using MinibusinessWeb;
 using MinibusinessWeb.BaseInfo.Proxy;

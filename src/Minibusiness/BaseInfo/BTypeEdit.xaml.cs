@@ -1,6 +1,5 @@
 using System;
 using Carpa.Collections;
-using Carpa.Silverlight;
 using Carpa.Windows.Controls;
 using MinibusinessWeb;
 using MinibusinessWeb.BaseInfo.Proxy;
@@ -73,7 +72,7 @@ namespace Minibusiness.BaseInfo
             // then restored on the result.
             hobj.Remove(BTypeModel.ClassName);
             // The misspelled Comfirmed event is bound by Add or Edit; it has a single handler.
-            this.Comfirmed(hobj);
+            this.Comfirmed((IBType)hobj);
         }
 
         private void AddBtype(IBType data)
@@ -83,7 +82,7 @@ namespace Minibusiness.BaseInfo
             {
                 IHashObject rd = result;
                 rd[BTypeModel.ClassName] = className;
-                this.Operated(rd);
+                this.Operated((IBType)rd);
                 DoOk();
             });
         }

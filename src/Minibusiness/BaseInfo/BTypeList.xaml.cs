@@ -6,7 +6,6 @@ using Carpa.Collections;
 using MinibusinessWeb.BaseInfo.Proxy;
 using MinibusinessWeb.Common.Model;
 using MinibusinessWeb.DbHelp.ORMModel.Proxy;
-using Carpa.Windows.Controls.DataGrid;
 using Carpa.Windows.Common;
 using System.Windows.Controls.Primitives;
 using Minibusiness.Misc;

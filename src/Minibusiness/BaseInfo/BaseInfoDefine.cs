@@ -7,8 +7,6 @@ namespace Minibusiness.BaseInfo
     //增加、修改、删除等操作之后的回调方法
     public delegate void OperatedEvent<T>( T data );
 
-    //增加、修改、删除等功能操作的事件定义
-    public delegate bool TreeNodeRemovingEventHandler(object sender, TreeNodeRemoveEventArgs e);
 
 
     //删除结构等功能实现定义

@@ -4,7 +4,6 @@ using Carpa.Common;
 using Carpa.Net;
 using Carpa.Windows.Common;
 using Carpa.Windows.Controls;
-using Carpa.Windows.Controls.BindingImp;
 
 using MinibusinessWeb.BaseInfo;
 using MinibusinessWeb.BaseInfo.Proxy;

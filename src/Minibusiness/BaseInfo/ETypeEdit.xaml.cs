@@ -1,7 +1,6 @@
 using System;
 using Carpa.Common;
 using Carpa.Net;
-using Carpa.Silverlight;
 using Carpa.Windows.Common;
 using Carpa.Windows.Controls;
 using MinibusinessWeb;
@@ -85,7 +84,7 @@ namespace Minibusiness.BaseInfo
             hobj[ETypeModel.DeptName] = deptname;
             // Confirmed holds exactly one handler, set by Add or Edit, so the form must be opened
             // through them; a form built directly would fail here with no handler.
-            this.Confirmed(hobj);
+            this.Confirmed((IEType)hobj);
         }
         private void Cancel_Click(object sender, EventArgs e)
         {
@@ -104,7 +103,7 @@ namespace Minibusiness.BaseInfo
                        // The service result does not carry the department name, so it is added
                        // back before the caller updates its grid.
                        rd[ETypeModel.DeptName] = deptname;
-                       this.operated(rd);
+                       this.operated((IEType)rd);
                        DoOk();
                    });
         } 

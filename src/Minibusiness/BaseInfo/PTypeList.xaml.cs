@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using Carpa.Collections;
 using Carpa.Windows.Common;
 using Carpa.Windows.Controls;
-using Carpa.Windows.Datasources;
 
 using MinibusinessWeb.BaseInfo.Proxy;
 using MinibusinessWeb.DbHelp.ORMModel.Proxy;

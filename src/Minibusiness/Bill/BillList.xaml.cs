@@ -3,7 +3,6 @@ using Carpa.Net;
 using Carpa.Windows.Common;
 using Carpa.Windows.Controls;
 using MinibusinessWeb.Bill.Proxy;
-using MinibusinessWeb.Common.Model.Proxy;
 using MinibusinessWeb.Common.Model;
 
 namespace Minibusiness.Bill

@@ -7,14 +7,12 @@ namespace Minibusiness.Bill {
 
     using Carpa.Collections;
     using Carpa.Windows.Controls;
-    using Carpa.Windows.Controls.Extensions;
     using Carpa.Windows;
     using Carpa.Windows.Common;
     using Carpa.Net;
 
     using MinibusinessWeb.Bill.Proxy;
     using MinibusinessWeb.DbHelp.ORMModel.Proxy;
-    using MinibusinessWeb.SelectorModel.Proxy;
 
     using Minibusiness.Selectors;
 

@@ -1,11 +1,9 @@
 using Carpa.Collections;
 using Carpa.Net;
-using Carpa.Silverlight;
 using Carpa.Windows.Controls;
 using MinibusinessWeb.Bill.Proxy;
 using MinibusinessWeb.Common.Model;
 using MinibusinessWeb.DbHelp.ORMModel.Proxy;
-using MinibusinessWeb.DbHelp.QueryModel.Proxy;
 using Minibusiness.BaseInfo;
 
 namespace Minibusiness.Bill

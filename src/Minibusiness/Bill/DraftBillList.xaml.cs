@@ -8,7 +8,6 @@ using Carpa.Collections;
 using MinibusinessWeb.Bill.Proxy;
 using Carpa.Net;
 using Carpa.Windows.Common;
-using MinibusinessWeb.Common.Model.Proxy;
 using MinibusinessWeb.Common.Model;
 
 namespace Minibusiness.Bill

@@ -1,19 +1,16 @@
 using System;
 using Carpa.Collections;
 using Carpa.Common;
-using Carpa.Extensions;
 using Carpa.Net;
 using Carpa.Windows;
 using Carpa.Windows.Common;
 using Carpa.Windows.Controls;
-using Carpa.Windows.Controls.BindingImp;
 using Minibusiness.BaseInfo;
 using Minibusiness.Common;
 using MinibusinessWeb.Bill.Proxy;
 using MinibusinessWeb.BaseInfo;
 using MinibusinessWeb.BaseInfo.Proxy;
 using MinibusinessWeb.Common.Model;
-using MinibusinessWeb.Container;
 using MinibusinessWeb.DbHelp.ORMModel.Proxy;
 using MinibusinessWeb.Selectors.Proxy;
 

@@ -2,15 +2,12 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Windows;
-using System.Windows.Controls;
 using System.Windows.Ink;
 using System.Windows.Media.Animation;
 using Carpa.Collections;
-using Carpa.Net.Taservices;
 using Carpa.Windows;
 using Carpa.Windows.Common;
 using Carpa.Windows.Controls;
-using Carpa.Windows.Controls.Extensions;
 using MinibusinessWeb.DbHelp.ORMModel.Proxy;
 
 using Minibusiness.BaseInfo;

@@ -3,17 +3,13 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using Carpa.Collections;
-using Carpa.ComponentModel;
 using Carpa.Windows.Controls;
 using Carpa.Net;
 using Carpa.Windows.Common;
-using Carpa.Windows.Controls.Extensions;
 using Minibusiness.BaseInfo;
 using MinibusinessWeb.Bill.Proxy;
 using MinibusinessWeb.DbHelp.ORMModel.Proxy;
 using MinibusinessWeb.Common.Model;
-using MinibusinessWeb.Common.Model.Proxy;
-using Minibusiness.Misc.ModuleVisitor.Business;
 
 
 namespace Minibusiness.Bill

@@ -1,5 +1,4 @@
 using System;
-using System.Windows.Controls;
 using Carpa.Windows.Common;
 using Carpa.Windows.Controls;
 using Minibusiness.BaseInfo;

@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using Carpa.Collections;
-using MinibusinessWeb.Bill.Model;
 using MinibusinessWeb.Common.Model;
 using MinibusinessWeb.Bill.Proxy;
 using MinibusinessWeb.DbHelp.ORMModel.Proxy;

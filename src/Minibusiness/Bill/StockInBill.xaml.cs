@@ -1,11 +1,9 @@
 using System;
-using System.Windows.Controls;
 using Carpa.Collections;
 using Carpa.Net;
 using Carpa.Windows.Common;
 using Carpa.Windows.Controls;
 using MinibusinessWeb.Bill.Proxy;
-using MinibusinessWeb.IordersModel.Proxy;
 using MinibusinessWeb.DbHelp.ORMModel.Proxy;
 using MinibusinessWeb.Common;
 using Carpa.Windows;

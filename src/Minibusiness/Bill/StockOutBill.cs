@@ -1,13 +1,10 @@
 #region
 
-using System.Windows.Controls;
 using Carpa.Collections;
 using Carpa.Net;
 using Carpa.Windows;
 using Carpa.Windows.Common;
 using Carpa.Windows.Controls;
-using Carpa.Windows.Controls.Extensions;
-using Carpa.Windows.Controls.Primitives;
 using Minibusiness.Common;
 using Minibusiness.Misc;
 using Minibusiness.Selectors;
@@ -15,7 +12,6 @@ using MinibusinessWeb;
 using MinibusinessWeb.Bill.Proxy;
 using MinibusinessWeb.Common.Model;
 using MinibusinessWeb.DbHelp.ORMModel.Proxy;
-using Carpa.Windows.Controls.Extensions;
 
 #endregion
 

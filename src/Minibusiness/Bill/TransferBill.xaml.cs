@@ -1,12 +1,9 @@
 using System;
-using System.Windows.Controls;
 using Carpa;
 using Carpa.Collections;
 using Carpa.Windows.Common;
 using Carpa.Windows.Controls;
-using Carpa.Windows.Controls.Common;
 using Carpa.Windows.Framework;
-using Carpa.Windows.Enterprise;
 using MinibusinessWeb.Bill;
 using Proxy = MinibusinessWeb.Bill.Proxy;
 

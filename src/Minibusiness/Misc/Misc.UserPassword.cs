@@ -7,7 +7,6 @@ using Carpa.Windows.Common;
 using Carpa.Common;
 using Carpa.Collections;
 using Carpa.Windows.Controls;
-using Carpa.Windows.Controls.Extensions;
 using Carpa.Net;
 using MinibusinessWeb.Misc;
 using MinibusinessWeb.Misc.Proxy;

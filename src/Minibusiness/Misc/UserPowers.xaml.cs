@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Carpa.Collections;
 using Carpa.Net;
 using Carpa.Windows.Controls;
-using Carpa.Windows.Controls.Extensions;
 using Minibusiness.BaseInfo;
 using Minibusiness.Common;
 using MinibusinessWeb.Common.Model;

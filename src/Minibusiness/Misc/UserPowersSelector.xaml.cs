@@ -6,7 +6,6 @@ using MinibusinessWeb.Common.Model;
 using MinibusinessWeb.Misc.Proxy;
 using Carpa.Windows.Common;
 using Carpa.Windows.Gaml;
-using Carpa.Windows.Controls.Router;
 using Carpa.Windows.Controls;
 
 namespace Minibusiness.Misc

@@ -7,7 +7,6 @@ namespace Minibusiness.Report {
     using Carpa.Collections;
     using Carpa.Windows.Controls;
     using Carpa.Windows.Common;
-    using Carpa.Windows.Linq;
     using Carpa.Net;
 
     using MinibusinessWeb.Report.Proxy;

@@ -4,7 +4,6 @@ using Carpa.Net;
 using Carpa.Windows;
 using Carpa.Windows.Controls;
 using Carpa.Windows.Common;
-using Carpa.Windows.Data;
 using MinibusinessWeb.Selectors.Proxy;
 
 namespace Minibusiness.Selectors

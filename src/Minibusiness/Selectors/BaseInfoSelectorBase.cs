@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using Carpa.Collections;
 using Carpa.Windows.Common;
 using Carpa.Windows.Controls;
-using Carpa.Windows.Controls.Extensions;
 using Carpa.Net;
 using MinibusinessWeb.Common.Model;
 using MinibusinessWeb.BaseInfo.Proxy;

@@ -1,4 +1,3 @@
-using Carpa.Silverlight;
 using Carpa.Windows.Controls;
 using MinibusinessWeb.Common.Model;
 using MinibusinessWeb.Misc;

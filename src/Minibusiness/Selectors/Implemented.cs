@@ -1,6 +1,5 @@
 using Carpa.Collections;
 using Carpa.Windows.Controls;
-using MinibusinessWeb.Common.Proxy;
 
 namespace Minibusiness.Selectors
 {

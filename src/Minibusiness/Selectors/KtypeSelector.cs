@@ -10,7 +10,6 @@ namespace Minibusiness.Selectors {
     using Carpa.Net;
     using Carpa.Windows.Controls;
 
-    using MinibusinessWeb.SelectorModel.Proxy;
     using MinibusinessWeb.Selectors.Proxy;
 
     /// <summary>

@@ -2,7 +2,6 @@ using System;
 using Carpa.Collections;
 using Carpa.Windows.Controls;
 using Carpa.Windows.Framework;
-using Carpa.Windows.Controls.Utils;
 using MinibusinessWeb.Selectors;
 using Proxy = MinibusinessWeb.Selectors.Proxy;
 

@@ -6,7 +6,6 @@ using Carpa.Collections;
 using Carpa.Windows.Controls;
 using Carpa.Windows.Common;
 using Carpa.Net;
-using Minibusiness.BaseInfo.Inner;
 using MinibusinessWeb.BaseInfo.Proxy;
 using MinibusinessWeb.DbHelp.ORMModel.Proxy;
 using MinibusinessWeb.Common.Model;
