@@ -166,7 +166,7 @@ namespace Carpa.Windows.Controls
         {
             if (Service != null)
                 ServerContext = Service.GetServerContext(PageParams);
-            foreach (DataGrid grid in Descendants<DataGrid>(this).Where(g => string.IsNullOrEmpty(g.DataField)).ToList())
+            foreach (DataGrid grid in Descendants<DataGrid>(this).ToList())
                 grid.Pager.Refresh(PageParams.Clone());
             Type formType = GetType();
             Type actionType = formType.Assembly.GetTypes().FirstOrDefault(t => t.BaseType != null && t.BaseType.IsGenericType

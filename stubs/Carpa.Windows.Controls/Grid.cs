@@ -276,12 +276,15 @@ namespace Carpa.Windows.Controls
             Refresh(queryParams, null);
         }
 
+        /// <summary>Loads the rows for the form's page params overlaid with queryParams.</summary>
         public void Refresh(IHashObject queryParams, Action done)
         {
-            QueryParams = queryParams;
             Form form = Form.Of(grid);
+            QueryParams = form == null ? queryParams : form.PageParams.Clone();
+            foreach (var param in queryParams)
+                QueryParams[param.Key] = param.Value;
             if (form != null && form.Service != null)
-                grid.DataSource = form.Service.GetPagerData(queryParams);
+                grid.DataSource = form.Service.GetPagerData(QueryParams);
             done?.Invoke();
         }
     }
