@@ -119,12 +119,14 @@ namespace Minibusiness.Tests
             Assert.Equal(10, added.IniQty);
             Assert.Equal("QB", added.GetValue<string>("pycode"));
 
-            IPType change = Entity<IPType>("id", added["id"], "fullname", "铅笔", "classid", "1");
+            // The edit form binds pycode; the row it was filled from still carries the old namepy.
+            IPType change = Entity<IPType>("id", added["id"], "fullname", "铅笔", "classid", "1", "namepy", "QB", "pycode", "QBI");
             change.IniPrice = 2m;
             change.IniQty = 4;
             edit.UpdateGoods(change, r => updated = r);
             Assert.Equal(2m, updated.IniPrice);
             Assert.Equal(4, updated.IniQty);
+            Assert.Equal("QBI", updated.GetValue<string>("pycode"));
 
             bool? holds = null;
             list.IsIncludeGoods(AddClass(1, "空类", ClassKind.Goods).GetValue<ulong>("id"), r => holds = r);

@@ -91,11 +91,14 @@ namespace MinibusinessWeb.BaseInfo
             return entity;
         }
 
-        /// <summary>A copy to store: the goods and class forms bind the pinyin code as namepy.</summary>
+        /// <summary>
+        /// A copy to store: the pinyin code is pycode, or namepy when only that is sent (goods and class rows
+        /// carry both, and the edit forms change pycode).
+        /// </summary>
         static IHashObject Stored(IHashObject data)
         {
             IHashObject row = data.Clone();
-            if (row.ContainsKey("namepy"))
+            if (row.ContainsKey("namepy") && !row.ContainsKey("pycode"))
                 row["pycode"] = row["namepy"];
             return row;
         }
