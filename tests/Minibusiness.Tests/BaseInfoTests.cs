@@ -282,6 +282,11 @@ namespace Minibusiness.Tests
             Assert.Equal(1, nodes.Single(n => n.GetValue<ulong>("id") == 2).GetValue<int>("sonnum"));
             Assert.Equal(2, nodes.Single(n => n.GetValue<ulong>("id") == parentId).GetValue<int>("sonnum"));
 
+            // A sibling added from a copy of a node that has children starts with none.
+            IClass copy = null;
+            new CTypeEditServiceProxy().AddNode(Entity<IClass>("fullname", "华北", "kind", ClassKind.BTypeClass, "parentid", 2ul, "sonnum", 2), r => copy = r);
+            Assert.Equal(0, copy.GetValue<int>("sonnum"));
+
             tree.DeleteNode(first.GetValue<ulong>("id"), null);
             tree.DeleteNode(first.GetValue<ulong>("id"), null);
             tree.GetNodes((int)ClassKind.BTypeClass, 0, r => nodes = r);
