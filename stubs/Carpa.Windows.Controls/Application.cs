@@ -27,18 +27,20 @@ namespace Carpa.Windows
         {
         }
 
-        /// <summary>An AbortException that reaches the UI (maybe wrapped) tells the user its message.</summary>
+        /// <summary>
+        /// An exception that reaches the UI tells the user its message (an AbortException's, when one is
+        /// wrapped): forms throw to say what stops them (DateCondition's inverted range).
+        /// </summary>
         static void ShowAbort(object sender, DispatcherUnhandledExceptionEventArgs e)
         {
+            Exception shown = e.Exception;
             for (Exception ex = e.Exception; ex != null; ex = ex.InnerException)
             {
                 if (ex is AbortException)
-                {
-                    Common.MessageBox.Show(ex.Message);
-                    e.Handled = true;
-                    return;
-                }
+                    shown = ex;
             }
+            Common.MessageBox.Show(shown.Message);
+            e.Handled = true;
         }
     }
 
