@@ -67,10 +67,14 @@ namespace Carpa.Windows.Controls
             TreeNodeRendering?.Invoke(this, new TreeNodeRenderingEventArgs(node));
         }
 
+        /// <summary>
+        /// TreeNodeClick comes once the work at hand is done: the nodes come back at once here, so a host
+        /// that hooks it after asking for them (CTypeList.Init) still hears of the first node selected.
+        /// </summary>
         protected override void OnSelectedItemChanged(RoutedPropertyChangedEventArgs<object> e)
         {
             base.OnSelectedItemChanged(e);
-            TreeNodeClick?.Invoke(this, EventArgs.Empty);
+            Dispatcher.BeginInvoke(new Action(() => TreeNodeClick?.Invoke(this, EventArgs.Empty)));
         }
     }
 
