@@ -215,6 +215,8 @@ namespace Carpa.Windows.Controls
         /// <summary>Copies of the rows that hold anything.</summary>
         public IHashObjectList SaveData()
         {
+            // A cell still being edited (a button outside the grid was clicked) keeps its value in its editor.
+            EndEdit();
             return new HashObjectList(rows.Where(row => row.Count > 0).Select(row => (IHashObject)new HashObject(row)));
         }
 
