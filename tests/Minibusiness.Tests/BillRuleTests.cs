@@ -71,9 +71,10 @@ namespace Minibusiness.Tests
 
             var list = new BillListServiceProxy();
             Func<object[], int> count = values => list.GetPagerData(new HashObject(new[] { "startDate", "endDate", "billType", "billState" }, values)).Count;
-            Assert.Equal(3, count(new object[] { null, null, 0, 0 }));
+            // The stock count's gain draft is listed too.
+            Assert.Equal(4, count(new object[] { null, null, 0, 0 }));
             Assert.Equal(1, count(new object[] { new DateTime(2020, 1, 1), new DateTime(2020, 1, 31), 0, 0 }));
-            Assert.Equal(2, count(new object[] { DateTime.Today, DateTime.Today, 0, 0 }));
+            Assert.Equal(3, count(new object[] { DateTime.Today, DateTime.Today, 0, 0 }));
             Assert.Equal(2, count(new object[] { null, null, (int)BillKind.Sale, 0 }));
             Assert.Equal(1, count(new object[] { null, null, (int)BillKind.Sale, 1 }));
             Assert.Equal(2, count(new object[] { null, null, 0, 2 }));

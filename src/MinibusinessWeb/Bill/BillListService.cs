@@ -1,11 +1,13 @@
 using System;
-using System.Linq;
 using Carpa.Collections;
 using MinibusinessWeb.Bill.Proxy;
 
 namespace MinibusinessWeb.Bill
 {
-    /// <summary>The bill list: the bills of the kinds it opens, by date range, kind and state (0 = all).</summary>
+    /// <summary>
+    /// The bill list: every bill (the stock count's gain and loss drafts too, which AppUtils does not open),
+    /// by date range, kind and state (0 = all); the kind filter offers the kinds it opens.
+    /// </summary>
     public class BillListService
     {
         static readonly IHashObjectList billTypes = new HashObjectList(new[]
@@ -27,10 +29,9 @@ namespace MinibusinessWeb.Bill
 
         public IHashObjectList GetPagerData(IHashObject queryParams)
         {
-            var rows = BillStore.Headers("b.date >= @p0 and b.date <= @p1 and (@p2 = 0 or b.kind = @p2) and (@p3 = 0 or b.state = @p3)",
+            return BillStore.Headers("b.date >= @p0 and b.date <= @p1 and (@p2 = 0 or b.kind = @p2) and (@p3 = 0 or b.state = @p3)",
                 DateText(queryParams, "startDate") ?? "", DateText(queryParams, "endDate") ?? "9999-12-31",
                 queryParams.GetValue<int>("billType"), queryParams.GetValue<int>("billState"));
-            return new HashObjectList(rows.Where(r => billTypes.Any(t => t.GetValue<int>("value") == r.GetValue<int>("kind"))));
         }
 
         static string DateText(IHashObject queryParams, string key)
