@@ -160,7 +160,7 @@ namespace Carpa.Windows.Controls
 
         /// <summary>
         /// What showing a form does before it is seen: the server context for the page params, the
-        /// first load of the grids that page (those without a DataField), the action, then Initialize.
+        /// first load of its grids, the action, then Initialize.
         /// </summary>
         internal void Prepare()
         {
