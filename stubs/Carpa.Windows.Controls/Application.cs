@@ -41,6 +41,9 @@ namespace Carpa.Windows
             }
             Common.MessageBox.Show(shown.Message);
             e.Handled = true;
+            // A start that failed before the main window was shown ends once the user has read why.
+            if (Current.MainWindow == null)
+                Current.Shutdown();
         }
     }
 
