@@ -57,6 +57,16 @@ namespace Minibusiness.Tests
         {
             var proxy = new TransferBillServiceProxy();
             StockFollows(proxy, "transferbill", BillKind.TransferBill, proxy.SaveDraft, proxy.CreatBill, proxy.UpdateBill, -1, 1);
+
+            // reopened, its lines (bound as loaded) follow the header's warehouses when they change
+            var posted = Call<IHashObject>(cb => proxy.CreatBill(Form(Context(proxy, "transferbill"), BillKind.TransferBill, 4), cb));
+            var opened = Context(proxy, "transferbill", posted.GetValue<ulong>("billid"), BillMode.Edit);
+            var bill = Form(opened, BillKind.TransferBill);
+            bill["ktypeid"] = Store2;
+            bill["ktypeid2"] = Store1;
+            bill["details"] = opened["details"];
+            Call<IHashObject>(cb => proxy.UpdateBill(bill, cb));
+            Assert.Equal((4m, -4m), (Stock(Store1), Stock(Store2)));
         }
 
         [Fact]

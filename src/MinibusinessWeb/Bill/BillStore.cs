@@ -153,14 +153,16 @@ namespace MinibusinessWeb.Bill
                 DbHelper.Update("billindex", row);
                 DbHelper.Execute("delete from billdetail where billid = @p0", id);
             }
+            // a transfer's lines have no warehouse of their own: they move goods between the header's two
+            bool transfer = kind == (int)BillKind.TransferBill;
             foreach (var source in lines)
             {
                 var line = source.Clone();
                 line["billid"] = id;
                 line["billkind"] = kind;
                 line["billdate"] = row["date"];
-                if (line.GetValue<ulong>("ktypeid") == 0) line["ktypeid"] = row.GetValue<object>("ktypeid");
-                if (line.GetValue<ulong>("ktypeid2") == 0) line["ktypeid2"] = row.GetValue<object>("ktypeid2");
+                if (transfer || line.GetValue<ulong>("ktypeid") == 0) line["ktypeid"] = row.GetValue<object>("ktypeid");
+                if (transfer || line.GetValue<ulong>("ktypeid2") == 0) line["ktypeid2"] = row.GetValue<object>("ktypeid2");
                 DbHelper.Insert("billdetail", line);
             }
             if (state != Draft) Apply(id, 1);
