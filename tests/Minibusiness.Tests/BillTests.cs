@@ -134,6 +134,11 @@ namespace Minibusiness.Tests
             Assert.Equal((int)BillKind.ReturnBuy, returned.GetValue<int>("billkind"));
             Assert.Equal(0m, Stock(Store1));
             Assert.Equal(2, State(row));
+
+            // a buy bill saved without employee still gives an etypeid the page can ask about
+            DbHelper.Execute("update billindex set etypeid = null");
+            row = new BuyBillChildServerProxy().GetPagerData(new HashObject()).Single();
+            Assert.Null(Call<IHashObject>(cb => proxy.GetBTypeByETypeId(row["etypeid"].ToString(), cb)));
         }
 
         [Fact]

@@ -96,6 +96,8 @@ namespace MinibusinessWeb.Bill
             {
                 row["billcode"] = null;
                 row["billdate"] = DateTime.Today;
+                // the pages that take the bill call etypeselector.Value.ToString(): a bill without employee gives 0
+                row["etypeid"] = row.GetValue<ulong>("etypeid");
             }
             return rows;
         }
