@@ -179,6 +179,7 @@ namespace Minibusiness.Tests
             var proxy = new GatheringBillServiceProxy();
             var context = proxy.GetServerContext(new HashObject());
             Assert.Equal("0001", context["usercode"]);
+            Assert.Equal(DateTime.Today, context.GetValue<IHashObject>("bill")["gatheringdate"]);
             var data = context.GetValue<IHashObject>("bill").Clone();
             data["btypeid"] = Unit;
             data["summary"] = "预收";

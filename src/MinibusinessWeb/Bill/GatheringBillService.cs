@@ -20,7 +20,10 @@ namespace MinibusinessWeb.Bill
         public IHashObject GetServerContext(IHashObject pageParams)
         {
             var context = BillStore.Context("bill", kind, pageParams);
-            context["usercode"] = context.GetValue<IHashObject>("bill")["billcode"];
+            var bill = context.GetValue<IHashObject>("bill");
+            context["usercode"] = bill["billcode"];
+            // the page's default that binding the bill would blank: a new bill's gathering date is its bill date
+            if (bill.GetValue<ulong>("billid") == 0) bill["gatheringdate"] = bill["billdate"];
             return context;
         }
 
