@@ -134,6 +134,11 @@ namespace Minibusiness.Tests
             Assert.Equal((int)BillKind.ReturnBuy, returned.GetValue<int>("billkind"));
             Assert.Equal(0m, Stock(Store1));
             Assert.Equal(2, State(row));
+
+            // a buy bill saved without employee still gives an etypeid the page can ask about
+            DbHelper.Execute("update billindex set etypeid = null");
+            row = new BuyBillChildServerProxy().GetPagerData(new HashObject()).Single();
+            Assert.Null(Call<IHashObject>(cb => proxy.GetBTypeByETypeId(row["etypeid"].ToString(), cb)));
         }
 
         [Fact]
@@ -174,6 +179,7 @@ namespace Minibusiness.Tests
             var proxy = new GatheringBillServiceProxy();
             var context = proxy.GetServerContext(new HashObject());
             Assert.Equal("0001", context["usercode"]);
+            Assert.Equal(DateTime.Today, context.GetValue<IHashObject>("bill")["gatheringdate"]);
             var data = context.GetValue<IHashObject>("bill").Clone();
             data["btypeid"] = Unit;
             data["summary"] = "预收";
