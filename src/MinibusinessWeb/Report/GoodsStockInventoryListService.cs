@@ -1,6 +1,6 @@
 using System.Collections;
 using Carpa.Collections;
-using MinibusinessWeb.DbHelp;
+using MinibusinessWeb.Bill;
 using MinibusinessWeb.DbHelp.ORMModel.Proxy;
 using MinibusinessWeb.GoodsStock;
 
@@ -19,12 +19,10 @@ namespace MinibusinessWeb.Report
         {
             foreach (IGoodsStockInventory item in param.GetValue<IList>("params"))
             {
-                string date = item.BillDate.ToString("yyyy-MM-dd");
-                decimal total = item.Qty * item.Price;
-                ulong billId = DbHelper.Insert("billindex", new HashObject(new[] { "kind", "date", "state", "ktypeid", "total" },
-                    item.BillKind, date, 1, item.KTypeID, total));
-                DbHelper.Insert("billdetail", new HashObject(new[] { "billid", "billkind", "billdate", "ptypeid", "ktypeid", "qty", "price", "total" },
-                    billId, item.BillKind, date, item.PTypeID, item.KTypeID, item.Qty, item.Price, total));
+                var line = new HashObject(new[] { "ptypeid", "ktypeid", "qty", "price", "total" },
+                    item.PTypeID, item.KTypeID, item.Qty, item.Price, item.Qty * item.Price);
+                BillStore.SaveDraft(new HashObject(new[] { "billkind", "billdate", "ktypeid", "details" },
+                    item.BillKind, item.BillDate, item.KTypeID, new HashObjectList { line }));
             }
         }
     }
