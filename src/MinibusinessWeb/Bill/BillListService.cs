@@ -1,4 +1,3 @@
-using System;
 using Carpa.Collections;
 using MinibusinessWeb.Bill.Proxy;
 
@@ -30,14 +29,8 @@ namespace MinibusinessWeb.Bill
         public IHashObjectList GetPagerData(IHashObject queryParams)
         {
             return BillStore.Headers("b.date >= @p0 and b.date <= @p1 and (@p2 = 0 or b.kind = @p2) and (@p3 = 0 or b.state = @p3)",
-                DateText(queryParams, "startDate") ?? "", DateText(queryParams, "endDate") ?? "9999-12-31",
+                BillStore.DateText(queryParams["startDate"]) ?? "", BillStore.DateText(queryParams["endDate"]) ?? "9999-12-31",
                 queryParams.GetValue<int>("billType"), queryParams.GetValue<int>("billState"));
-        }
-
-        static string DateText(IHashObject queryParams, string key)
-        {
-            var date = queryParams.GetValue<DateTime?>(key);
-            return date == null ? null : date.Value.ToString("yyyy-MM-dd");
         }
 
         public void CopyBill(ulong id)

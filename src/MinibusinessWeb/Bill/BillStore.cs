@@ -171,7 +171,8 @@ namespace MinibusinessWeb.Bill
             return Load(id, state == Draft ? BillMode.Insert : BillMode.Edit);
         }
 
-        static string DateText(object value)
+        /// <summary>A date as billindex keeps it ('yyyy-MM-dd'), or null.</summary>
+        internal static string DateText(object value)
         {
             var date = HashObject.Convert<DateTime?>(value);
             return date == null ? null : date.Value.ToString("yyyy-MM-dd");
