@@ -61,9 +61,14 @@ namespace Carpa.Windows.Controls
             Bind(data);
         }
 
-        void IDataFieldControl.Save(IHashObject data)
+        internal virtual void Save(IHashObject data)
         {
             data[DataField] = Value;
+        }
+
+        void IDataFieldControl.Save(IHashObject data)
+        {
+            Save(data);
         }
     }
 

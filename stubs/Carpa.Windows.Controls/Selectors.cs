@@ -100,6 +100,13 @@ namespace Carpa.Windows.Controls
             Text = data.GetValue<string>(DisplayField);
         }
 
+        internal override void Save(IHashObject data)
+        {
+            base.Save(data);
+            if (DisplayField != null)
+                data[DisplayField] = Text;
+        }
+
         internal static string SelectorNameFor(string dataField)
         {
             int id = dataField == null ? -1 : dataField.LastIndexOf("id", StringComparison.Ordinal);
