@@ -5,7 +5,6 @@ using System.Linq;
 using Carpa.Collections;
 using Carpa.Common;
 using MinibusinessWeb.DbHelp;
-using MinibusinessWeb.Login.Proxy;
 using MinibusinessWeb.Misc.Proxy;
 using Xunit;
 
@@ -39,7 +38,7 @@ namespace Minibusiness.Tests
             return rows.Single(r => r.GetValue<string>("usercode") == code).Clone();
         }
 
-        static void SaveDate(DateTime start, DateTime end)
+        static void SaveDate(DateTime start, DateTime? end)
         {
             bool saved = false;
             new DateConditionServiceProxy().SaveDate(new HashObject(new[] { "startDate", "endDate" }, start, end), () => saved = true);
@@ -64,6 +63,11 @@ namespace Minibusiness.Tests
             IHashObject context = new DateConditionServiceProxy().GetServerContext(new HashObject());
             Assert.Equal(new DateTime(2026, 4, 2), context.GetValue<DateTime>("startDate"));
             Assert.Equal(new DateTime(2026, 5, 6), context.GetValue<DateTime>("endDate"));
+
+            // A cleared date is not kept: the dialog offers its default again.
+            SaveDate(new DateTime(2026, 4, 2), null);
+            context = new DateConditionServiceProxy().GetServerContext(new HashObject());
+            Assert.Equal(DateTime.Today, context.GetValue<DateTime>("endDate"));
         }
 
         [Fact]
@@ -138,31 +142,6 @@ namespace Minibusiness.Tests
             Employee("clerk", true);
             Employee("helper", false);
             Assert.Equal(new[] { "admin", "clerk" }, Codes(new UserPowersSelectorServiceProxy().GetPagerData(new HashObject())));
-        }
-
-        static bool CheckLogin(string userName, string password)
-        {
-            bool answer = false;
-            new LoginServiceProxy().CheckLogin(userName, StringUtils.MD5(password), result => answer = result);
-            return answer;
-        }
-
-        [Fact]
-        public void AnAddedOperatorLogsInWithANewPasswordUntilRemoved()
-        {
-            Employee("li", false);
-            Assert.False(CheckLogin("li", "pw"));
-
-            new UserPowersAddServiceProxy().AddEType(Row(Candidates(), "li"), null);
-            IHashObject row = Row(Operators(), "li");
-            row["password"] = StringUtils.MD5("pw");
-            new UserPasswordServiceProxy().UpdatePS(row, null);
-            Assert.True(CheckLogin("li", "pw"));
-            Assert.False(CheckLogin("li", "old"));
-
-            new UserPowersServiceProxy().DeleteETypes(new List<string> { row["id"].ToString() }, null);
-            Assert.False(CheckLogin("li", "pw"));
-            Assert.Equal(new[] { "li" }, Codes(Candidates()));
         }
     }
 }

@@ -13,11 +13,11 @@ namespace MinibusinessWeb.Misc
                 Saved("startDate", new DateTime(today.Year, today.Month, 1)), Saved("endDate", today));
         }
 
-        /// <summary>Keeps the range the dialog sends ("startDate", "endDate") as 'yyyy-MM-dd'.</summary>
+        /// <summary>Keeps the range the dialog sends ("startDate", "endDate") as 'yyyy-MM-dd'; a date not given is kept as none.</summary>
         public void SaveDate(IHashObject data)
         {
-            Settings.Save("startDate", data.GetValue<DateTime>("startDate").ToString("yyyy-MM-dd"));
-            Settings.Save("endDate", data.GetValue<DateTime>("endDate").ToString("yyyy-MM-dd"));
+            foreach (string name in new[] { "startDate", "endDate" })
+                Settings.Save(name, data[name] == null ? null : data.GetValue<DateTime>(name).ToString("yyyy-MM-dd"));
         }
 
         static DateTime Saved(string name, DateTime otherwise)
