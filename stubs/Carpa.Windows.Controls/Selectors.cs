@@ -86,12 +86,9 @@ namespace Carpa.Windows.Controls
 
         public event EventHandler<SelectorSelectedEventArgs> SelectorSelected;
 
-        public event EventHandler<SelectorSelectedEventArgs> Selected;
-
         internal void OnSelected(SelectorSelectedEventArgs e)
         {
             SelectorSelected?.Invoke(this, e);
-            Selected?.Invoke(this, e);
         }
 
         internal override void Bind(IHashObject data)

@@ -111,7 +111,7 @@ namespace Minibusiness.Tests
             var edit = new PTypeEditServiceProxy();
             var list = new PTypeListServiceProxy();
             IPType added = null, updated = null;
-            IPType goods = Entity<IPType>("fullname", "铅笔", "namepy", "QB", "classid", "1", "isdeleted", false);
+            IPType goods = Entity<IPType>("fullname", "铅笔", "pycode", "QB", "classid", "1", "isdeleted", false);
             goods.IniPrice = 1.5m;
             goods.IniQty = 10;
             edit.AddGoods(goods, r => added = r);
@@ -119,8 +119,7 @@ namespace Minibusiness.Tests
             Assert.Equal(10, added.IniQty);
             Assert.Equal("QB", added.GetValue<string>("pycode"));
 
-            // The edit form binds pycode; the row it was filled from still carries the old namepy.
-            IPType change = Entity<IPType>("id", added["id"], "fullname", "铅笔", "classid", "1", "namepy", "QB", "pycode", "QBI");
+            IPType change = Entity<IPType>("id", added["id"], "fullname", "铅笔", "classid", "1", "pycode", "QBI");
             change.IniPrice = 2m;
             change.IniQty = 4;
             edit.UpdateGoods(change, r => updated = r);
@@ -184,14 +183,14 @@ namespace Minibusiness.Tests
             Assert.Equal(ClassKind.Goods, added.Kind);
             Assert.Equal(1ul, added.ParentID);
             bool updated = false;
-            new CTypeEditServiceProxy().UpdateNode(Entity<IClass>("id", added["id"], "fullname", "办公文具", "name", "文具", "namepy", "BGWJ",
+            new CTypeEditServiceProxy().UpdateNode(Entity<IClass>("id", added["id"], "fullname", "办公文具", "name", "文具", "pycode", "BGWJ",
                 "kind", ClassKind.Goods, "parentid", 1ul, "level", 2u), () => updated = true);
             Assert.True(updated);
 
             IHashObjectList nodes = null;
             tree.GetNodes((int)ClassKind.Goods, 0, r => nodes = r);
             Assert.Equal(new[] { "全部商品", "办公文具" }, Names(nodes));
-            Assert.Equal("BGWJ", nodes[1].GetValue<string>("namepy"));
+            Assert.Equal("BGWJ", nodes[1].GetValue<string>("pycode"));
 
             var selector = new ClassSelectorServiceProxy();
             Assert.Equal(new[] { "全部单位" }, Names(selector.GetPagerData(Params("kind", "1"))));

@@ -48,7 +48,7 @@ namespace MinibusinessWeb.BaseInfo
         /// <summary>Stores a new row and returns it as select reads it, with its new id.</summary>
         public static T Add<T>(string table, string select, IHashObject data) where T : class, IHashObject
         {
-            return Row<T>(select, DbHelper.Insert(table, Stored(data)));
+            return Row<T>(select, DbHelper.Insert(table, data));
         }
 
         /// <summary>
@@ -57,7 +57,7 @@ namespace MinibusinessWeb.BaseInfo
         /// </summary>
         public static T Update<T>(string table, string select, IHashObject data, params string[] changes) where T : class, IHashObject
         {
-            IHashObject row = Stored(data);
+            IHashObject row = data.Clone();
             ulong id = row.GetValue<ulong>("id");
             foreach (string key in changes)
             {
@@ -89,18 +89,6 @@ namespace MinibusinessWeb.BaseInfo
             foreach (var pair in row)
                 entity[pair.Key] = pair.Value;
             return entity;
-        }
-
-        /// <summary>
-        /// A copy to store: the pinyin code is pycode, or namepy when only that is sent (goods and class rows
-        /// carry both, and the edit forms change pycode).
-        /// </summary>
-        static IHashObject Stored(IHashObject data)
-        {
-            IHashObject row = data.Clone();
-            if (row.ContainsKey("namepy") && !row.ContainsKey("pycode"))
-                row["pycode"] = row["namepy"];
-            return row;
         }
     }
 }

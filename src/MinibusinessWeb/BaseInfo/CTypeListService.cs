@@ -6,7 +6,7 @@ namespace MinibusinessWeb.BaseInfo
     /// <summary>The class trees: the client nests the flat list by parentid.</summary>
     public class CTypeListService
     {
-        internal const string Select = "select t.*, t.pycode as namepy from class t where t.isdeleted = 0";
+        internal const string Select = "select t.* from class t where t.isdeleted = 0";
 
         /// <summary>The classes of the kind (ClassKind), a flat list.</summary>
         public IHashObjectList GetNodes(int kind, ulong rootId)

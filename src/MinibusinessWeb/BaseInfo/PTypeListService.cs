@@ -4,7 +4,7 @@ namespace MinibusinessWeb.BaseInfo
 {
     public class PTypeListService
     {
-        internal const string Select = "select t.*, t.pycode as namepy, c.fullname as classname from ptype t left join class c on c.id = t.classid where t.isdeleted = 0";
+        internal const string Select = "select t.*, c.fullname as classname from ptype t left join class c on c.id = t.classid where t.isdeleted = 0";
 
         public IHashObjectList GetPagerData(IHashObject queryParams)
         {
