@@ -112,7 +112,7 @@ namespace Minibusiness.Common
                             else if (value.GetType() == typeof(decimal) && t == typeof(decimal?))
                                 prop.SetValue(this, Convert.ToDecimal(value));
                             else
-                                prop.SetValue(this, Convert.ChangeType(value, t, null));
+                                prop.SetValue(this, Convert.ChangeType(value, Nullable.GetUnderlyingType(t) ?? t, null));
                         }
                     }
                     catch (Exception ex)

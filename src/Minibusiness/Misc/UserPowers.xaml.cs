@@ -85,7 +85,8 @@ namespace Minibusiness.Misc
         /// <param name="e"></param>
         private void Password_Click(object sender, System.EventArgs e)
         {
-            // The selected row goes to the password form as it is, even when no row is selected.
+            // The selected row goes to the password form as it is; with no row selected nothing opens.
+            if (grid.SelectedRowIndex == -1) return;
             UserPassword.Show(grid.SelectedRowData);
         }
 
@@ -107,6 +108,7 @@ namespace Minibusiness.Misc
         private void OpenPS(object sender, System.EventArgs e)
         {
             var data = grid.SelectedRowData;
+            if (data == null) return;
             UserPassword.Show(grid.SelectedRowData);
         }
     }

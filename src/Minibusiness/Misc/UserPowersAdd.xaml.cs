@@ -39,6 +39,7 @@ namespace Minibusiness.Misc
 		
 		private void Sure_Click(object sender, EventArgs e){
 			IHashObject hash = this.grid.SelectedRowData;
+			if (hash == null) return;
 			
 			this.Service.AddEType( hash, delegate(){
 				operated(hash);
@@ -52,6 +53,7 @@ namespace Minibusiness.Misc
 		
 		void DoSelect(object sender, EventArgs e){
 			IHashObject hash = this.grid.SelectedRowData;
+			if (hash == null) return;
 			
 			this.Service.AddEType( hash, delegate(){
 				operated(hash);
