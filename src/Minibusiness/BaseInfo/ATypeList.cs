@@ -58,7 +58,7 @@ namespace Minibusiness.BaseInfo
             if (grid.SelectedRowData == null) return;
             // Copy-add seeds the edit form with the selected row's values; nothing happens when no
             // row is selected.
-            ATypeEdit.Add(grid.SelectedRowData, Added);
+            ATypeEdit.Add(grid.SelectedRowData.Clone(), Added);
         }
 
         /// <summary>

@@ -89,7 +89,7 @@ namespace Minibusiness.BaseInfo
         void CopyAdd_Click(object sender, EventArgs e)
         {
             if (grid.SelectedRowData == null) return;
-            KTypeEdit.Add(grid.SelectedRowData, new OperatedEvent<IKType>(Added));
+            KTypeEdit.Add(grid.SelectedRowData.Clone(), new OperatedEvent<IKType>(Added));
         }
 
         void Edit_Click(object sender, EventArgs e)

@@ -82,6 +82,7 @@ namespace Minibusiness.BaseInfo
                 public override void Initialize()
                 {
                         base.Initialize();
+                        if ( isInit ) return;
                         Init();
                         isInit = true;
                 }
@@ -273,25 +274,28 @@ namespace Minibusiness.BaseInfo
                 {
                         if ( RemovingNode == null )
                                 throw new NotImplementedException( "请实现删除节点调用事件" );
+                        TreeNode node = tree.SelectedNode;
                         RemovingNode( classId, new WebServiceSucceedEventHandler<bool>( result =>
                         {
-                                        IHashObject data = tree.SelectedNode.Data as IHashObject;
-                                        // Reads the ID again from the node selected at callback
-                                        // time rather than using classId; a node with no data
-                                        // gives 0.
+                                        // True means the class still holds records, so it stays.
+                                        if ( result ) return;
+                                        IHashObject data = node.Data as IHashObject;
+                                        // Reads the ID again from the node confirmed for removal,
+                                        // not the one selected at callback time; a node with no
+                                        // data gives 0.
                                         ulong classid = data == null ? 0 : data.GetValue<ulong>( ClassModel.ID );
                                         // No callback is passed, so the node is removed from the
                                         // tree without waiting for the server result.
                                         Service.DeleteNode( classid, null );
-                                        if ( tree.SelectedNode.ParentNode != null )
+                                        if ( node.ParentNode != null )
                                         {
-                                                IHashObject obj = (IHashObject)tree.SelectedNode.ParentNode.Data;
+                                                IHashObject obj = (IHashObject)node.ParentNode.Data;
                                                 // Decrements the parent's SonNum before Remove,
                                                 // while ParentNode can still be reached through the
-                                                // selected node.
+                                                // node.
                                                 obj[ClassModel.SonNum] = (int)obj.GetValue<int>( ClassModel.SonNum ) - 1;
                                         }
-                                        tree.SelectedNode.Remove();
+                                        node.Remove();
                         } ) );
                 }
 

@@ -47,8 +47,8 @@ namespace Minibusiness.BaseInfo
         private void CopyAdd_Click(object sender, EventArgs e)
         {
             if (grid.SelectedRowData == null) return;
-            // Copy-add passes the selected row itself as the template for the new record.
-            ETypeEdit.Add(grid.SelectedRowData, Added);
+            // Copy-add passes a copy of the selected row as the template for the new record.
+            ETypeEdit.Add(grid.SelectedRowData.Clone(), Added);
         }
 
         private void Edit_Click(object sender, EventArgs e)

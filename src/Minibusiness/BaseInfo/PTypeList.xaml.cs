@@ -103,8 +103,8 @@ namespace Minibusiness.BaseInfo
             if (grid.SelectedRowData == null)
                 return;
 
-            // The selected row is passed as is, not cloned, as the start data for a new product.
-            PTypeEdit.Add(grid.SelectedRowData, Added);
+            // A copy of the selected row is passed as the start data for a new product.
+            PTypeEdit.Add(grid.SelectedRowData.Clone(), Added);
         }
 
         // 编辑

@@ -14,7 +14,7 @@ namespace MinibusinessWeb.Common.Model {
 		public static string IniDebitTotal = "inidebittotal"; 
 		public static string IniCreditTotal = "inicredittotal"; 
 		public static string IniDebit = "inidebit"; 
-		public static string IniCredit = "inidebit"; 
+		public static string IniCredit = "inicredit"; 
 	} 
  
 		/// <summary>
