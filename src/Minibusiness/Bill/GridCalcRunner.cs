@@ -109,8 +109,7 @@ namespace Minibusiness.Bill
 
 
         /// <summary>
-        /// Blanks the given total when qty is missing or null; the caller still goes on regardless
-        /// of the result.
+        /// Blanks the given total when qty is missing or null; the caller then leaves it blank.
         /// </summary>
         private bool CheckAvailQty(IHashObject data,string totalDataField)
         {
@@ -122,9 +121,7 @@ namespace Minibusiness.Bill
 
         public void _calcTaxTotal(IHashObject data)
         {
-            CheckAvailQty(data,"taxtotal");
-            // Runs even when the check above has failed, because it only tests that the keys
-            // exist, so the blanked total can be overwritten.
+            if (!CheckAvailQty(data,"taxtotal")) return;
             if (data.ContainsKey("taxprice") && data.ContainsKey("qty"))
             {
                 data["taxtotal"] = data.GetValue<decimal>("qty") * data.GetValue<decimal>("taxprice");
@@ -133,7 +130,7 @@ namespace Minibusiness.Bill
 
         public void _calcDiscountTotal(IHashObject data)
         {
-            CheckAvailQty(data, "discounttotal");
+            if (!CheckAvailQty(data, "discounttotal")) return;
             if (data.ContainsKey("discountprice") && data.ContainsKey("qty"))
             {
                 data["discounttotal"] = data.GetValue<decimal>("qty") * data.GetValue<decimal>("discountprice");
@@ -143,7 +140,7 @@ namespace Minibusiness.Bill
 
         public void _calcTotal(IHashObject data)
         {
-            CheckAvailQty(data, "total");
+            if (!CheckAvailQty(data, "total")) return;
             if (data.ContainsKey("price") && data.ContainsKey("qty"))
             {
                 data["total"] = data.GetValue<decimal>("qty") * data.GetValue<decimal>("price");

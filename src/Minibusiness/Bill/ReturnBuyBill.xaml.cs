@@ -74,8 +74,7 @@ namespace Minibusiness.Bill
             if (BillMode == BillMode.Edit)
                 btnVaildataSave.Text = "修改单据";
 
-            // These names must match x:Name values in the XAML; the loop stops at the first name
-            // not found, leaving later controls as they were.
+            // These names must match x:Name values in the XAML; a name not found is skipped.
             string[] fields = new string[] { "billdate", "billcode", "gatheringdate", "btypeselector", "etypeselector", "ktypeselector", 
                 "deptselector", "summary", "grid", "account", "gatheringtotal", "btnLoadBuyBill", "btnLoadDraft", "btnVaildataDraft", "btnVaildataSave" };
 
@@ -84,7 +83,7 @@ namespace Minibusiness.Bill
                 IControl control = this.FindControl<IControl>(field);
                 if (control == null)
                 {
-                    return;
+                    continue;
                 }
                 // The grid is made read-only rather than disabled in View mode; every other
                 // control is disabled.
@@ -140,6 +139,7 @@ namespace Minibusiness.Bill
                 {
                     MessageBox.Show("过账成功");
                     DataSource = newBill;
+                    RefreshUI();
                 });
             }
             else

@@ -69,9 +69,9 @@ namespace Minibusiness.Bill
             foreach (string ctrlName in ctrlNames)
             {
                 IControl control = FindControl<IControl>(ctrlName);
-                // The first name that finds no control ends the loop, so any controls listed after
-                // it keep their current state.
-                if (control == null) return;
+                // A name that finds no control is skipped; the controls listed after it still follow
+                // the mode.
+                if (control == null) continue;
                 if (control is DataGrid)
                 {
                     (control as DataGrid).IsReadOnly = BillMode == BillMode.Show;

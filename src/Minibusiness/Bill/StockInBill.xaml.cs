@@ -84,9 +84,9 @@ namespace Minibusiness.Bill
                 this.Service.CreateStockInBill(data, (newBill) =>
                 {
                     MessageBox.Show("过账成功");
-                    // After creation the UI is not refreshed, so the button text and enabled state
-                    // stay as they were for a new bill.
+                    // After creation the UI follows the mode the server sends back.
                     this.DataSource = newBill;
+                    RefreshUI();
                   
                 });    
             }
@@ -125,11 +125,11 @@ namespace Minibusiness.Bill
             foreach (string filedName in nameList)
             {
                 IControl control = this.FindControl<IControl>(filedName);
-                // The first control that cannot be found ends the loop, so any controls later in
-                // the list stay in their old state.
+                // A control that cannot be found is skipped, and the rest of the list still follows
+                // the mode.
                 if(control==null)//有些控件自定义名字跟通用控件列表一模一样没有Name
                 {
-                    return;
+                    continue;
                 }
                 // The grid is made read-only rather than disabled, so it can still be scrolled.
                 if (control is DataGrid)

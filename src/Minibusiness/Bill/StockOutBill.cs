@@ -93,6 +93,7 @@ namespace Minibusiness.Bill
                 {
                     MessageBox.Show("过账成功");
                     DataSource = newBill;
+                    RefreshUI();
                 });
             }
             else //修改单据
@@ -122,11 +123,11 @@ namespace Minibusiness.Bill
             foreach (string li in list)
             {
                 IControl filed = FindControl<IControl>(li);
-                // The loop stops at the first name it cannot find, so controls listed after a
-                // missing one keep their previous state.
+                // A name it cannot find is skipped, and the controls listed after it still follow
+                // the mode.
                 if (filed == null)
                 {
-                    return;
+                    continue;
                 }
                 if (filed is DataGrid)
                     (filed as DataGrid).IsReadOnly = (BillMode == BillMode.View);
@@ -206,11 +207,11 @@ namespace Minibusiness.Bill
             if (row == null) return;
             if (!row.ContainsKey("price")) return;
             if (string.IsNullOrEmpty(row.GetValue<string>("price"))) return;
-            // An empty quantity clears the total, and this branch does not push the row back to
-            // the grid.
+            // An empty quantity clears the total, and the row goes back to the grid either way.
             if (string.IsNullOrEmpty(row.GetValue<string>("qty")))
             {
                 row["total"] = null;
+                grid.ModifySelectedRowData(row);
             }
             else
             {

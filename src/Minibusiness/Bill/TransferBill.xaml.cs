@@ -104,6 +104,7 @@ namespace Minibusiness.Bill
 				this.Service.CreatBill(bill, newBill => {
 					MessageBox.Show( "过账成功" );
 					this.DataSource = newBill;
+					this.RefreshUI();
 				});
 			} else{
 				this.Service.UpdateBill(bill, newBill => {

@@ -87,6 +87,9 @@ namespace Minibusiness.Report {
             // 判断库存
             decimal x = item.GetValue<decimal>( "actually_qty" )
                     - item.GetValue<decimal>( "qty" );
+            // A count equal to the stock makes no line.
+            if ( x == 0 )
+                return;
             // 盘点单据体
             IGoodsStockInventory param = HashEntity.Create<IGoodsStockInventory>();
             param.PTypeID = item.GetValue<ulong>( "ptypeid" );
@@ -119,9 +122,10 @@ namespace Minibusiness.Report {
             // 不应该在这个地方出现空的情况
             if ( string.IsNullOrEmpty( row.GetValue<string>( "price" ) ) ) 
                 return;
-            if ( string.IsNullOrEmpty( row.GetValue<string>( "actually_qty" ) ) ) 
+            if ( string.IsNullOrEmpty( row.GetValue<string>( "actually_qty" ) ) ) {
                 row[ "total" ] = null;
-            else {
+                this.grid.ModifySelectedRowData( row );
+            } else {
                 decimal x = row.GetValue<decimal>( "actually_qty" )
                     - row.GetValue<decimal>( "qty" );
                 // The profit or loss amount equals the difference times the price. For example,

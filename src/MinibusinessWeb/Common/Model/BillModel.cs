@@ -22,11 +22,7 @@ namespace MinibusinessWeb.Common.Model
         public static string Total = "total";
         public static string Discount = "discount";
         public static string DiscountPrice = "discountprice";
-        /// <summary>
-        /// Holds "discountprice", the same key as DiscountPrice, so it does not point at the
-        /// discounttotal column that the grid fills.
-        /// </summary>
-        public static string DiscountTotal = "discountprice";
+        public static string DiscountTotal = "discounttotal";
         public static string TaxRate = "taxrate";
         public static string TaxPrice = "taxprice";
         public static string Tax = "tax";
