@@ -279,14 +279,9 @@ namespace Minibusiness.BaseInfo
                         {
                                         // True means the class still holds records, so it stays.
                                         if ( result ) return;
-                                        IHashObject data = node.Data as IHashObject;
-                                        // Reads the ID again from the node confirmed for removal,
-                                        // not the one selected at callback time; a node with no
-                                        // data gives 0.
-                                        ulong classid = data == null ? 0 : data.GetValue<ulong>( ClassModel.ID );
                                         // No callback is passed, so the node is removed from the
                                         // tree without waiting for the server result.
-                                        Service.DeleteNode( classid, null );
+                                        Service.DeleteNode( classId, null );
                                         if ( node.ParentNode != null )
                                         {
                                                 IHashObject obj = (IHashObject)node.ParentNode.Data;
