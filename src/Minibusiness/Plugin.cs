@@ -21,8 +21,8 @@ namespace Minibusiness{
 			XWSelectorManager.RegisterSelector( "userpowers", typeof(Minibusiness.Misc.UserPowersXWSelector) );
 			
 			XWSelectorManager.RegisterSelector( "ptypeClassSelector", typeof(Minibusiness.BaseInfo.PtypeClassSelector) );
-			XWSelectorManager.RegisterSelector( "btypeClassSelector", typeof(Minibusiness.BaseInfo.BtypeClassSelecor) );
-			XWSelectorManager.RegisterSelector( "ktypeClassSelector", typeof(Minibusiness.BaseInfo.KtypeClassSelecor) );
+			XWSelectorManager.RegisterSelector( "btypeClassSelector", typeof(Minibusiness.BaseInfo.BtypeClassSelector) );
+			XWSelectorManager.RegisterSelector( "ktypeClassSelector", typeof(Minibusiness.BaseInfo.KtypeClassSelector) );
 		}
 	}
 }

@@ -91,7 +91,7 @@ namespace Minibusiness.Tests
             var edit = new KTypeEditServiceProxy();
             var list = new KTypeListServiceProxy();
             IKType added = null;
-            edit.AddKTpe(Entity<IKType>("fullname", "一号库", "classid", "3", "isdeleted", false), r => added = r);
+            edit.AddKType(Entity<IKType>("fullname", "一号库", "classid", "3", "isdeleted", false), r => added = r);
             Assert.Equal("全部仓库", added.GetValue<string>("classname"));
             bool updated = false;
             edit.UpdateKType(Entity<IKType>("id", added["id"], "fullname", "总库", "classid", "3"), () => updated = true);
@@ -228,7 +228,7 @@ namespace Minibusiness.Tests
             IClass depot = AddClass(north.GetValue<ulong>("id"), "北区一库", ClassKind.KType);
             var edit = new KTypeEditServiceProxy();
             foreach (var pair in new[] { ("北仓", north), ("南仓", south), ("一仓", depot) })
-                edit.AddKTpe(Entity<IKType>("fullname", pair.Item1, "classid", pair.Item2["id"]), r => { });
+                edit.AddKType(Entity<IKType>("fullname", pair.Item1, "classid", pair.Item2["id"]), r => { });
             var list = new KTypeListServiceProxy();
             Assert.Equal(new[] { "北仓", "南仓", "一仓" }, Names(list.GetPagerData(Params("searchMode", false, "classId", 0ul, "searchText", "北"))));
             Assert.Equal(new[] { "北仓", "一仓" }, Names(list.GetPagerData(Params("searchMode", false, "classId", north["id"]))));

@@ -56,10 +56,10 @@ namespace Minibusiness.Tests
         public void TransferMovesStockBetweenWarehouses()
         {
             var proxy = new TransferBillServiceProxy();
-            StockFollows(proxy, "transferbill", BillKind.TransferBill, proxy.SaveDraft, proxy.CreatBill, proxy.UpdateBill, -1, 1);
+            StockFollows(proxy, "transferbill", BillKind.TransferBill, proxy.SaveDraft, proxy.CreateBill, proxy.UpdateBill, -1, 1);
 
             // reopened, its lines (bound as loaded) follow the header's warehouses when they change
-            var posted = Call<IHashObject>(cb => proxy.CreatBill(Form(Context(proxy, "transferbill"), BillKind.TransferBill, 4), cb));
+            var posted = Call<IHashObject>(cb => proxy.CreateBill(Form(Context(proxy, "transferbill"), BillKind.TransferBill, 4), cb));
             var opened = Context(proxy, "transferbill", posted.GetValue<ulong>("billid"), BillMode.Edit);
             var bill = Form(opened, BillKind.TransferBill);
             bill["ktypeid"] = Store2;

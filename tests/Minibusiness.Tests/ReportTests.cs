@@ -126,7 +126,7 @@ namespace Minibusiness.Tests
             IHashObject param = HashEntity.Create<IHashObject>();
             param.Add("params", new List<IGoodsStockInventory> { Counted(rows[0], 12), Counted(rows[1], 3) });
             bool saved = false;
-            new GoodsStockInventoryListServiceProxy().CreatOtherDrafBill(param, () => saved = true);
+            new GoodsStockInventoryListServiceProxy().CreateOtherDraftBill(param, () => saved = true);
 
             Assert.True(saved);
             IHashObjectList bills = DbHelper.Query("select b.id, b.kind, b.date, b.state, b.ktypeid, b.total, d.billid, d.billkind, d.billdate, " +

@@ -18,7 +18,7 @@ namespace Minibusiness.Tests
             new ETypeEditServiceProxy().AddEType(Entity<IEType>("fullname", "李四", "usercode", "E1", "deptid", dept["id"]), r => { });
             new ATypeEditServiceProxy().AddAType(Entity<IAType>("fullname", "现金", "usercode", "A1", "kind", 0), r => { });
             new BTypeEditServiceProxy().AddBType(Entity<IBType>("fullname", "客户甲", "usercode", "B1", "area", "上海", "classid", 2), r => { });
-            new KTypeEditServiceProxy().AddKTpe(Entity<IKType>("fullname", "一号库", "usercode", "K1", "classid", 3), r => { });
+            new KTypeEditServiceProxy().AddKType(Entity<IKType>("fullname", "一号库", "usercode", "K1", "classid", 3), r => { });
             IPType deleted = null;
             new PTypeEditServiceProxy().AddGoods(Entity<IPType>("fullname", "铅笔", "usercode", "P1", "model", "HB", "classid", 1,
                 "recentprice", 1.2m, "preprice", 2m), r => { });

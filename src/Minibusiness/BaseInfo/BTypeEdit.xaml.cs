@@ -51,7 +51,7 @@ namespace Minibusiness.BaseInfo
 
         #region 参数载入时载入
         private IHashObject data;
-        private event ConfirmedEvent<IBType> Comfirmed;
+        private event ConfirmedEvent<IBType> Confirmed;
         private OperatedEvent<IBType> Operated;
         string className;
         #endregion
@@ -71,8 +71,8 @@ namespace Minibusiness.BaseInfo
             // The class name is a display field; it is kept aside and removed so it is not sent,
             // then restored on the result.
             hobj.Remove(BTypeModel.ClassName);
-            // The misspelled Comfirmed event is bound by Add or Edit; it has a single handler.
-            this.Comfirmed((IBType)hobj);
+            // The Confirmed event is bound by Add or Edit; it has a single handler.
+            this.Confirmed((IBType)hobj);
         }
 
         private void AddBtype(IBType data)
@@ -93,7 +93,7 @@ namespace Minibusiness.BaseInfo
             Close();
         }
 
-        private void UpdataBtype(IBType data)
+        private void UpdateBtype(IBType data)
         {
             this.Service.UpdateBType(data,
             (IBType result) =>
@@ -120,7 +120,7 @@ namespace Minibusiness.BaseInfo
             // A copy starts from no old opening balances, so the whole balances shown are sent.
             f2.oldIniArTotal = f2.oldIniApTotal = 0;
             f2.Operated += operated;
-            f2.Comfirmed += f2.AddBtype;
+            f2.Confirmed += f2.AddBtype;
             f2.ShowModal();
         }
 
@@ -129,7 +129,7 @@ namespace Minibusiness.BaseInfo
             if (operated == null) return;
             var f2 = new BTypeEdit(data);
             f2.Operated += operated;
-            f2.Comfirmed += f2.UpdataBtype;
+            f2.Confirmed += f2.UpdateBtype;
             f2.ShowModal();
         }
 

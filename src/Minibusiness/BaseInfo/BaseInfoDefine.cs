@@ -10,5 +10,5 @@ namespace Minibusiness.BaseInfo
 
 
     //删除结构等功能实现定义
-    public delegate void TreeNodeRemoveing(ulong parentClassId, Carpa.Net.WebServiceSucceedEventHandler<bool> onSuccess);
+    public delegate void TreeNodeRemoving(ulong parentClassId, Carpa.Net.WebServiceSucceedEventHandler<bool> onSuccess);
 }

@@ -77,7 +77,7 @@ namespace Minibusiness.BaseInfo
                 /// <summary>
                 /// Must be set before a delete is confirmed, otherwise hotdog_Action throws.
                 /// </summary>
-                public event TreeNodeRemoveing RemovingNode;
+                public event TreeNodeRemoving RemovingNode;
 
                 public override void Initialize()
                 {
@@ -203,7 +203,7 @@ namespace Minibusiness.BaseInfo
                 }
 
                 //节点下添加操作
-                private void AddClildMenuItem_Click( object sender, EventArgs e )
+                private void AddChildMenuItem_Click( object sender, EventArgs e )
                 {
                         // The clone becomes the child template: its parent is the selected node's
                         // ID and its level is one deeper, e.g. level 2 gives 3.

@@ -175,9 +175,9 @@ namespace Minibusiness.BaseInfo
     }
 
 
-    public class BtypeClassSelecor : ClassSelectorBase
+    public class BtypeClassSelector : ClassSelectorBase
     {
-        public BtypeClassSelecor()
+        public BtypeClassSelector()
             : base("1")
         {
 
@@ -185,9 +185,9 @@ namespace Minibusiness.BaseInfo
     }
 
 
-    public class KtypeClassSelecor : ClassSelectorBase
+    public class KtypeClassSelector : ClassSelectorBase
     {
-        public KtypeClassSelecor()
+        public KtypeClassSelector()
             : base("2")
         {
 

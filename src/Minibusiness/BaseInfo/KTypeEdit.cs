@@ -58,7 +58,7 @@ namespace Minibusiness.BaseInfo
 
                 private void AddKtype(IKType data)
                 {
-                        Service.AddKTpe( data, (result) =>
+                        Service.AddKType( data, (result) =>
                         {
                                 IHashObject obj = (IHashObject)result;
                                 // The returned entity has no class name, so the saved one is

@@ -83,7 +83,7 @@ namespace Minibusiness.Bill {
         private void RefreshUI() {
             // The button caption follows the mode: Update reads as modify and any other mode reads
             // as post, which matches the branch taken in PostBill.
-            this.btnVaildataSave.Text = this.BillMode == MinibusinessWeb.Bill.Proxy.BillMode.Update ? "修改单据" : "单据过账";
+            this.btnValidateSave.Text = this.BillMode == MinibusinessWeb.Bill.Proxy.BillMode.Update ? "修改单据" : "单据过账";
             string[] names = {
                 "billdate",
                 "billcode",
@@ -97,8 +97,8 @@ namespace Minibusiness.Bill {
                 "account",
                 "gatheringtotal",
                 "btnLoadDraft",
-                "btnVaildataDraft",
-                "btnVaildataSave"
+                "btnValidateDraft",
+                "btnValidateSave"
             };
             // In View mode the grid becomes read-only and every other listed control is disabled.
             // In all other modes they are editable.

@@ -55,8 +55,8 @@ namespace Minibusiness.Bill
         /// </summary>
         private void RefreshUI()
         {
-            this.btnVaildataSave.Text = "单据过账";
-            if (this.BillMode == BillMode.修改单据) this.btnVaildataSave.Text = "修改单据";
+            this.btnValidateSave.Text = "单据过账";
+            if (this.BillMode == BillMode.修改单据) this.btnValidateSave.Text = "修改单据";
             var editNames = new[]
                                 {
                                     "BillDate",
@@ -69,7 +69,7 @@ namespace Minibusiness.Bill
                                     "grid",
                                     "btnLoadDraft",
                                     "btnSaveDraft",
-                                    "btnVaildataSave"
+                                    "btnValidateSave"
                                 };
             foreach (var editName in editNames)
             {
@@ -161,11 +161,11 @@ namespace Minibusiness.Bill
         private void BtnLoadDraft_Click(object sender, EventArgs e)
         {
             var form = new DraftBillList(BillKind.收款单);
-            form.Ok += this.LoadingDraf;
+            form.Ok += this.LoadingDraft;
             form.ShowModal();
         }
 
-        private void LoadingDraf(object sender, EventArgs e)
+        private void LoadingDraft(object sender, EventArgs e)
         {
             // The draft list form is the sender; its selected row is the draft to load.
             var draftForm = (DraftBillList) sender;

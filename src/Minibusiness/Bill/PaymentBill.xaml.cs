@@ -59,9 +59,9 @@ namespace Minibusiness.Bill
         private void RefreshUI()
         {
             //单据为过账模式
-            btnVaildataSave.Text = "单据过账";
+            btnValidateSave.Text = "单据过账";
             //单据为修改模式
-            if (BillMode == BillMode.Edit) btnVaildataSave.Text = "修改单据";
+            if (BillMode == BillMode.Edit) btnValidateSave.Text = "修改单据";
             //单据修改模式为查看 不可修改
             string[] ids = new string[] 
             {
@@ -75,7 +75,7 @@ namespace Minibusiness.Bill
                 "grid",
                 "btnLoadDraft",
                 "btnSaveDraft",
-                "btnVaildataSave"
+                "btnValidateSave"
             };
             foreach (var id in ids)
             {
@@ -161,11 +161,11 @@ namespace Minibusiness.Bill
         private void BtnLoadDraft_Click(object sender, EventArgs e)
         {
             DraftBillList drafForm = new DraftBillList(BillKind.PaymentBill);
-            drafForm.Ok += LoadingDraf;
+            drafForm.Ok += LoadingDraft;
             drafForm.ShowModal();
         }
 
-        private void LoadingDraf(object sender, EventArgs e)
+        private void LoadingDraft(object sender, EventArgs e)
         {
             DraftBillList draftForm = sender as DraftBillList;
             // Before a draft is loaded, unsaved detail rows may be kept as a draft; the draft is

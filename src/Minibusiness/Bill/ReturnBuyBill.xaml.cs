@@ -70,13 +70,13 @@ namespace Minibusiness.Bill
         {
             // Reset to the post caption first so a form reused in another mode never keeps the
             // edit caption.
-            btnVaildataSave.Text = "单据过账";
+            btnValidateSave.Text = "单据过账";
             if (BillMode == BillMode.Edit)
-                btnVaildataSave.Text = "修改单据";
+                btnValidateSave.Text = "修改单据";
 
             // These names must match x:Name values in the XAML; a name not found is skipped.
             string[] fields = new string[] { "billdate", "billcode", "gatheringdate", "btypeselector", "etypeselector", "ktypeselector", 
-                "deptselector", "summary", "grid", "account", "gatheringtotal", "btnLoadBuyBill", "btnLoadDraft", "btnVaildataDraft", "btnVaildataSave" };
+                "deptselector", "summary", "grid", "account", "gatheringtotal", "btnLoadBuyBill", "btnLoadDraft", "btnValidateDraft", "btnValidateSave" };
 
             foreach (string field in fields)
             {

@@ -59,12 +59,12 @@ namespace Minibusiness.Bill
         /// </summary>
         void RefreshUI()
         {
-            btnVaildataSave.Text = "单据过账";
+            btnValidateSave.Text = "单据过账";
             if (BillMode == BillMode.Edit)
-                btnVaildataSave.Text = "修改单据";
+                btnValidateSave.Text = "修改单据";
             var ctrlNames = new string[] { "billdate", "billcode", "gatheringdate", "btypeselector", "etypeselector",
                 "ktypeselector", "deptselector", "summary", "grid", "account", "gatheringtotal", "btnLoadSaleBill",
-                "btnLoadDraft", "btnVaildataDraft", "btnVaildataSave"
+                "btnLoadDraft", "btnValidateDraft", "btnValidateSave"
             };
             foreach (string ctrlName in ctrlNames)
             {
@@ -218,24 +218,24 @@ namespace Minibusiness.Bill
         /// </summary>
         void DoQtyChange(object sender, ColumnChangeEventArgs e)
         {
-            Dochange("price", "total");
-            Dochange("discountprice", "discounttotal");
-            Dochange("taxprice", "taxtotal");
+            DoChange("price", "total");
+            DoChange("discountprice", "discounttotal");
+            DoChange("taxprice", "taxtotal");
         }
 
         void DoPriceChange(object sender, ColumnChangeEventArgs e)
         {
-            Dochange("price", "total");
+            DoChange("price", "total");
         }
 
         void DoDiscountPriceChange(object sender, ColumnChangeEventArgs e)
         {
-            Dochange("discountprice", "discounttotal");
+            DoChange("discountprice", "discounttotal");
         }
 
         void DoTaxPriceChange(object sender, ColumnChangeEventArgs e)
         {
-            Dochange("taxprice", "taxtotal");
+            DoChange("taxprice", "taxtotal");
         }
 
 
@@ -244,7 +244,7 @@ namespace Minibusiness.Bill
         /// total becomes 7.50. It returns without change when no row is selected or the price field
         /// is absent or empty.
         /// </summary>
-        void Dochange(string priceField, string totalFiled)
+        void DoChange(string priceField, string totalFiled)
         {
 
             IHashObject ihData = (grid as DataGrid).SelectedRowData;

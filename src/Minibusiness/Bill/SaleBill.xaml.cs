@@ -60,15 +60,15 @@ namespace Minibusiness.Bill
         /// </summary>
         private void RefreshUI()
         {
-            btnVaildataSave.Text = "单据过账";
+            btnValidateSave.Text = "单据过账";
             if (BillMode == BillMode.Modify)
-                btnVaildataSave.Text = "修改单据";
+                btnValidateSave.Text = "修改单据";
             foreach (var controlName in new[]{
                                     "BillDate", "BillCode", "GatheringDate", "btypeselector", "etypeselector",
                                     "ktypeselector", "deptselector", "summary", "grid", "account", "gatheringtotal",
                                     "btnLoadDraft",
-                                    "btnVaildataDrafr",
-                                    "btnVaildataSave"
+                                    "btnValidateDraft",
+                                    "btnValidateSave"
                             })
             {
                 // Names not found on the form are skipped rather than failing.
@@ -144,25 +144,25 @@ namespace Minibusiness.Bill
 
         private void DoQtyChange(Object sender, ColumnChangeEventArgs e)
         {
-            Dochange("price", "total");
-            Dochange("discountprice", "discounttotal");
-            Dochange("taxprice", "taxtotal");
+            DoChange("price", "total");
+            DoChange("discountprice", "discounttotal");
+            DoChange("taxprice", "taxtotal");
         }
 
         private void DoPriceChange(Object sender, ColumnChangeEventArgs e)
         {
-            Dochange("price", "total");
+            DoChange("price", "total");
 
         }
 
         private void DoDiscountPriceChange(Object sender, ColumnChangeEventArgs e)
         {
-            Dochange("discountprice", "discounttotal");
+            DoChange("discountprice", "discounttotal");
         }
 
         private void DoTaxPriceChange(Object sender, ColumnChangeEventArgs e)
         {
-            Dochange("taxprice", "taxtotal");
+            DoChange("taxprice", "taxtotal");
         }
 
         /// <summary>
@@ -170,7 +170,7 @@ namespace Minibusiness.Bill
         /// changes when no row is selected, the price field is absent, or the price is empty. An
         /// empty qty clears all three totals, whichever price changed.
         /// </summary>
-        private void Dochange(string priceField, string totalFiled)
+        private void DoChange(string priceField, string totalFiled)
         {
            IHashObject data = grid.SelectedRowData;
             if (data == null)

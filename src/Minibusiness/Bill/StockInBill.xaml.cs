@@ -103,9 +103,9 @@ namespace Minibusiness.Bill
 
         private void RefreshUI()
         {
-            btnVaildataSave.Text = "单据过账";
+            btnValidateSave.Text = "单据过账";
             if (this.BillMode == BillMode.Update)
-                btnVaildataSave.Text = "修改单据";
+                btnValidateSave.Text = "修改单据";
 
             // These controls are locked in Get (view) mode and editable in every other mode.
             string[] nameList=new string[]{
@@ -117,8 +117,8 @@ namespace Minibusiness.Bill
                 ,"summary"       
                 ,"grid"     
                 ,"btnLoadDraft"   
-                ,"btnVaildataDraft"   
-                ,"btnVaildataSave"
+                ,"btnValidateDraft"   
+                ,"btnValidateSave"
             };    
 
          

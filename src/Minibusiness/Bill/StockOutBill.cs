@@ -113,12 +113,12 @@ namespace Minibusiness.Bill
         /// </summary>
         private void RefreshUI()
         {
-            btnVaildataSave.Text = "单据过账";
+            btnValidateSave.Text = "单据过账";
             if (BillMode == BillMode.Modify)
-                btnVaildataSave.Text = "修改单据";
+                btnValidateSave.Text = "修改单据";
             var list = new[]
             {
-                "billdate", "billcode", "etypeselector", "ktypeselector", "deptselector", "summary", "grid", "btnLoadDraft", "btnVaildataDraft", "btnVaildataSave"
+                "billdate", "billcode", "etypeselector", "ktypeselector", "deptselector", "summary", "grid", "btnLoadDraft", "btnValidateDraft", "btnValidateSave"
             };
             foreach (string li in list)
             {

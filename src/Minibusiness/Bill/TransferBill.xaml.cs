@@ -41,16 +41,16 @@ namespace Minibusiness.Bill
 		}
 
 		private void RefreshUI(){
-			this.btnVaildataSave.Text = "单据过账";
+			this.btnValidateSave.Text = "单据过账";
 			
 			if( this.BillMode == Proxy.BillMode.Edit ){
-				this.btnVaildataSave.Text = "修改单据";
+				this.btnValidateSave.Text = "修改单据";
 			}
 			
 			foreach( var id in new string[]{
 				"billdate", "billcode", "etypeselector", "ktypeselector", 
 				"ktypeselector2", "summary", "grid", "btnLoadDraft", 
-				"btnVaildataDraft", "btnVaildataSave"
+				"btnValidateDraft", "btnValidateSave"
 			}){
 				IControl ctrl = this.FindControl<IControl>(id);
 				
@@ -101,7 +101,7 @@ namespace Minibusiness.Bill
 			bill.Kind = Proxy.BillKind.TransferBill;
 			
 			if( this.BillMode == Proxy.BillMode.Add) {
-				this.Service.CreatBill(bill, newBill => {
+				this.Service.CreateBill(bill, newBill => {
 					MessageBox.Show( "过账成功" );
 					this.DataSource = newBill;
 					this.RefreshUI();
@@ -116,14 +116,14 @@ namespace Minibusiness.Bill
 		}
 		
 		void DoQtyChange(object sender, ColumnChangeEventArgs e){
-			Dochange();
+			DoChange();
 		}
 
 		void DoPriceChange(object sender, ColumnChangeEventArgs e){
-			Dochange();
+			DoChange();
 		}
 		
-		private void Dochange(){
+		private void DoChange(){
 			IHashObject selectedRow = this.grid.SelectedRowData;
 			
 			if( selectedRow == null) return;

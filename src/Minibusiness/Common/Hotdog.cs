@@ -13,7 +13,7 @@ namespace Minibusiness.Common
         /// The action gets Param and a success callback; Teardown fires only if the action invokes
         /// that callback.
         /// </summary>
-        public delegate void ActionEvent(ActionParamType goodsId, WebServiceSucceedEventHandler onSuccess);
+        public delegate void ActionEvent(ActionParamType param, WebServiceSucceedEventHandler onSuccess);
 
         public delegate void TeardownEvent();
 
@@ -99,7 +99,7 @@ namespace Minibusiness.Common
     /// </summary>
     public class Hotdog<ActionParamType, ReturnType>
     {
-        public delegate void ActionEvent(ActionParamType goodsId, WebServiceSucceedEventHandler<ReturnType> onSuccess);
+        public delegate void ActionEvent(ActionParamType param, WebServiceSucceedEventHandler<ReturnType> onSuccess);
 
         public delegate void TeardownEvent(ReturnType value);
 

@@ -67,7 +67,7 @@ namespace Minibusiness.Report {
             } else {
                 IHashObject param = HashEntity.Create<IHashObject>();
                 param.Add( "params", goodsList );
-                Service.CreatOtherDrafBill( param, delegate() {
+                Service.CreateOtherDraftBill( param, delegate() {
                     MessageBox.Show("盘盈盘亏保存草稿成功！");
                 } );
             }

@@ -4,7 +4,7 @@ namespace MinibusinessWeb.BaseInfo
 {
     public class KTypeEditService
     {
-        public IKType AddKTpe(IKType data)
+        public IKType AddKType(IKType data)
         {
             return BaseData.Add<IKType>("ktype", KTypeListService.Select, data);
         }

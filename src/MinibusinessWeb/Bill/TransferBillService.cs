@@ -9,7 +9,7 @@ namespace MinibusinessWeb.Bill
     {
         public TransferBillService() : base(BillKind.TransferBill, "transferbill") { }
 
-        public IHashObject CreatBill(IBill bill)
+        public IHashObject CreateBill(IBill bill)
         {
             return BillStore.Post(bill, true);
         }

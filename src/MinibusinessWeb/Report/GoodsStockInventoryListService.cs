@@ -15,7 +15,7 @@ namespace MinibusinessWeb.Report
         }
 
         /// <summary>One draft bill (state 1) of the item's kind, gain or loss, for each item of param["params"].</summary>
-        public void CreatOtherDrafBill(IHashObject param)
+        public void CreateOtherDraftBill(IHashObject param)
         {
             foreach (IGoodsStockInventory item in param.GetValue<IList>("params"))
             {

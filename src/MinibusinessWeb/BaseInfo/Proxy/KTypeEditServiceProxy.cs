@@ -7,9 +7,9 @@ namespace MinibusinessWeb.BaseInfo.Proxy
     {
         readonly KTypeEditService service = new KTypeEditService();
 
-        public void AddKTpe(IKType data, WebServiceSucceedEventHandler<IKType> onSuccess)
+        public void AddKType(IKType data, WebServiceSucceedEventHandler<IKType> onSuccess)
         {
-            Invoke(() => service.AddKTpe(data), onSuccess);
+            Invoke(() => service.AddKType(data), onSuccess);
         }
 
         public void UpdateKType(IKType data, WebServiceSucceedEventHandler onSuccess)

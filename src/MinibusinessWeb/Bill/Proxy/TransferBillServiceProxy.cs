@@ -15,9 +15,9 @@ namespace MinibusinessWeb.Bill.Proxy
             this.service = service;
         }
 
-        public void CreatBill(IBill bill, WebServiceSucceedEventHandler<IHashObject> onSuccess)
+        public void CreateBill(IBill bill, WebServiceSucceedEventHandler<IHashObject> onSuccess)
         {
-            Invoke(() => service.CreatBill(bill), onSuccess);
+            Invoke(() => service.CreateBill(bill), onSuccess);
         }
 
         public void UpdateBill(IBill bill, WebServiceSucceedEventHandler<IHashObject> onSuccess)

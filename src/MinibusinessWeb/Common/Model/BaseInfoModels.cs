@@ -8,13 +8,13 @@ namespace MinibusinessWeb.Common.Model
     {
         public static string ID = "id";
         public static string BillType = "billtype";
-        public static string DaTe = "date";
+        public static string Date = "date";
         public static string UserCode = "usercode";
-        public static string Btypname = "btypename";
+        public static string BTypeName = "btypename";
         public static string FullName = "fullname";
         public static string Name = "name";
         public static string State = "state";
-        public static string Etypename = "etypename";
+        public static string ETypeName = "etypename";
         public static string Summary = "summary";
         public static string Total = "total";
     }

@@ -31,7 +31,7 @@ namespace MinibusinessWeb.Common.Model
         public static string CostTotal = "costtotal";
         public static string ToQty = "toqty";
         /// <summary>
-        /// Column keys for bill rows, identical to BuyBillMode.
+        /// Column keys for bill rows, identical to BuyBillModel.
         /// </summary>
         public static string IsRedWord = "isredword";
         public static string IsRedWordOld = "isredwordold";

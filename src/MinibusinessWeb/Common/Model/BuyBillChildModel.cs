@@ -11,11 +11,11 @@ namespace MinibusinessWeb.Common.Model
 		
 		public static string BillType = "billtype";
 		
-		public static string DaTe = "date";
+		public static string Date = "date";
 		
 		public static string UserCode = "usercode";
 		
-		public static string Btypname = "btypename";
+		public static string BTypeName = "btypename";
 		
 		public static string FullName = "fullname";
 		
@@ -23,7 +23,7 @@ namespace MinibusinessWeb.Common.Model
 		
 		public static string State = "state";
 		
-		public static string Etypename = "etypename";
+		public static string ETypeName = "etypename";
 		
 		public static string Summary = "summary";
 		

@@ -12,9 +12,9 @@ namespace MinibusinessWeb.Report.Proxy
             return service.GetPagerData(queryParams);
         }
 
-        public void CreatOtherDrafBill(IHashObject param, WebServiceSucceedEventHandler onSuccess)
+        public void CreateOtherDraftBill(IHashObject param, WebServiceSucceedEventHandler onSuccess)
         {
-            Invoke(() => service.CreatOtherDrafBill(param), onSuccess);
+            Invoke(() => service.CreateOtherDraftBill(param), onSuccess);
         }
     }
 }

@@ -26,7 +26,7 @@ namespace Minibusiness.BaseInfo
             tree.RootId = 0ul;
             tree.IsInitingLoad = true;
             tree.TreeNodeClick += tree_TreeNodeClick;
-            tree.RemovingNode += new TreeNodeRemoveing(Service.IsIncludeKtype);
+            tree.RemovingNode += new TreeNodeRemoving(Service.IsIncludeKtype);
             this.PageParams["nodeid"] = tree.RootId;
         }
 

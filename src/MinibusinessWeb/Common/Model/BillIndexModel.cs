@@ -4,7 +4,7 @@ namespace MinibusinessWeb.Common.Model
     /// Column names of the bill index record, shared by client and server code; changing a value
     /// breaks every lookup that uses it.
     /// </summary>
-    public class BillIndexsMode
+    public class BillIndexModel
     {
         public static string ID = "id";
         public static string UserCode = "usercode";

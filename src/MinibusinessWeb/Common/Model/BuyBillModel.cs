@@ -1,8 +1,8 @@
 namespace MinibusinessWeb.Common.Model
 {
-    public class BuyBillMode
+    public class BuyBillModel
     {
-        public BuyBillMode()
+        public BuyBillModel()
         {
         }
 
