@@ -26,14 +26,14 @@ namespace Minibusiness.BaseInfo
         private IHashObject data;
         private string kind;
         private OperatedEvent<IAType> operated;
-        private ConfirmedEvent<IAType> cfm;
+        private ConfirmedEvent<IAType> confirmed;
 
         public ATypeEdit(IHashObject data)
         {
             InitializeComponent();
             this.data = data;
             //获取原期初值
-            m_OldIntotal = data.GetValue<decimal>("initotal");
+            oldIniTotal = data.GetValue<decimal>("initotal");
         }
 
         public IEntity ResultData { get; private set; }
@@ -69,19 +69,18 @@ namespace Minibusiness.BaseInfo
             //表单赋值
             base.DataSource = data;
             //种类赋值
-            IHashObjectList kindlst = new HashObjectList();
-            kindlst.Add(NewKind("资产", 0));
-            kindlst.Add(NewKind("负债", 1));
-            kindlst.Add(NewKind("费用", 2));
-            kindlst.Add(NewKind("收入", 3));
-            kindlst.Add(NewKind("支出", 4));
-            kindSelector.DataSource = kindlst;
+            IHashObjectList kindList = new HashObjectList();
+            kindList.Add(NewKind("资产", 0));
+            kindList.Add(NewKind("负债", 1));
+            kindList.Add(NewKind("费用", 2));
+            kindList.Add(NewKind("收入", 3));
+            kindList.Add(NewKind("支出", 4));
+            kindSelector.DataSource = kindList;
         }
 
         private IHashObject GetFormData()
         {
-            var re = base.SaveData();
-            return re;
+            return base.SaveData();
         }
 
         private void AddAType(IAType data)
@@ -90,16 +89,15 @@ namespace Minibusiness.BaseInfo
             // closed with DoOk.
             Service.AddAType(data, (IAType result) =>
             {
-                IHashObject newdata = result as IHashObject;
-                operated(newdata as IAType);
+                operated(result);
                 DoOk();
             });
         }
 
-        private void UpdateEType(IAType data)
+        private void UpdateAType(IAType data)
         {
-            Service.UpdateAType(data, (IAType dataa) => {
-                operated(dataa);
+            Service.UpdateAType(data, (IAType result) => {
+                operated(result);
                 DoOk();
             });
         }
@@ -116,7 +114,7 @@ namespace Minibusiness.BaseInfo
             data[ATypeModel.IsDeleted] = false;
             var edit = new ATypeEdit(data);
             // A copy starts from no old opening balance, so the whole balance shown is sent.
-            edit.m_OldIntotal = 0;
+            edit.oldIniTotal = 0;
             edit.operated = operated;
             // Confirmed holds a single delegate, so only the last handler attached is ever called.
             edit.Confirmed += edit.AddAType;
@@ -128,14 +126,14 @@ namespace Minibusiness.BaseInfo
             if (operated == null) return;
             var edit = new ATypeEdit(data);
             edit.operated = operated;
-            edit.Confirmed += edit.UpdateEType;
+            edit.Confirmed += edit.UpdateAType;
             edit.ShowModal();
         }
 
         private ConfirmedEvent<IAType> Confirmed
         {
-            get { return this.cfm; }
-            set { this.cfm = value; }
+            get { return this.confirmed; }
+            set { this.confirmed = value; }
         }
 
         public override void Initialize()
@@ -146,17 +144,17 @@ namespace Minibusiness.BaseInfo
 
         private void Sure_Click(object sender, EventArgs e)
         {
-            var re = (IHashObject)this.SaveData<IAType>();
+            var aType = this.SaveData<IAType>();
 
             // Sends the change in opening balance rather than the new value, e.g. a new value of
             // 150 against an old value of 100 sends 50; a new record with no old value sends the
             // full amount.
-            re["initotal"] = re.GetValue<decimal>("initotal") - (decimal)m_OldIntotal;
+            aType["initotal"] = aType.GetValue<decimal>("initotal") - oldIniTotal;
 
-            Confirmed(re as IAType);
+            Confirmed(aType);
         }
 
-        private decimal m_OldIntotal = 0;
+        private decimal oldIniTotal = 0;
         private void Cancel_Click(object sender, EventArgs e)
         {
             this.Close();

@@ -108,7 +108,7 @@ namespace Minibusiness.BaseInfo
                                                                        {
                                                                            grid.SelectedRowData[ATypeModel.ID].ToString()
                                                                        },
-                                                                   (result3) => { grid.DeleteSelectedRow(); });
+                                                                   (count) => { grid.DeleteSelectedRow(); });
                                                            });
         }
 
@@ -118,33 +118,33 @@ namespace Minibusiness.BaseInfo
         private void Search_Click(object sender, System.EventArgs e)
         {
             var condition = new Misc.BaseSimpleCondition();
-            condition.Ok += ((sender1, e1) =>
+            condition.Ok += ((okSender, okArgs) =>
                                  {
                                      // Nothing is queried when the search box is empty; an empty
                                      // mode becomes an empty field name.
                                      if (condition.edtQueryCondition.Value == null) return;
-                                     string temp = "";
+                                     string field = "";
                                      if (null != condition.drpQueryMode.Value)
-                                         temp = condition.drpQueryMode.Value.ToString();
+                                         field = condition.drpQueryMode.Value.ToString();
                                      string searchtext =
                                          condition.edtQueryCondition.Value.ToString();
                                      // The current pager parameters are cloned so the search flags
                                      // are added without changing the pager's stored parameters.
                                      IHashObject data = grid.Pager.QueryParams.Clone();
                                      data["searchMode"] = true;
-                                     data["searchField"] = temp;
+                                     data["searchField"] = field;
                                      data["searchText"] = searchtext;
                                      grid.Pager.Refresh(data, () => { });
                                  });
             condition.ShowModal();
         }
 
-        private void GetAtypesLikeKey(string queryFiled, string queryValue)
+        private void GetAtypesLikeKey(string queryField, string queryValue)
         {
             // An empty value makes this return without refreshing the grid.
             if (string.IsNullOrEmpty(queryValue)) return;
             IHashObject data = grid.Pager.QueryParams.Clone();
-            data["queryField"] = queryFiled;
+            data["queryField"] = queryField;
             data["queryValue"] = queryValue;
             grid.Pager.Refresh(data);
         }

@@ -60,19 +60,19 @@ namespace Minibusiness.BaseInfo
         #region 按钮的事件
         private void Sure_Click(object sender, EventArgs e)
         {
-            IHashObject hobj = this.SaveData<IBType>();
+            IHashObject formData = this.SaveData<IBType>();
 
-            className = hobj.GetValue<string>(BTypeModel.ClassName);
+            className = formData.GetValue<string>(BTypeModel.ClassName);
             // The difference, not the entered value, is sent; for example, loaded 500 and entered
             // 800 sends 300, and an unchanged field sends 0.
-            hobj["iniartotal"] = hobj.GetValue<decimal>("iniartotal") - oldIniArTotal;
-            hobj["iniaptotal"] = hobj.GetValue<decimal>("iniaptotal") - oldIniApTotal;
+            formData["iniartotal"] = formData.GetValue<decimal>("iniartotal") - oldIniArTotal;
+            formData["iniaptotal"] = formData.GetValue<decimal>("iniaptotal") - oldIniApTotal;
             
             // The class name is a display field; it is kept aside and removed so it is not sent,
             // then restored on the result.
-            hobj.Remove(BTypeModel.ClassName);
+            formData.Remove(BTypeModel.ClassName);
             // The Confirmed event is bound by Add or Edit; it has a single handler.
-            this.Confirmed((IBType)hobj);
+            this.Confirmed((IBType)formData);
         }
 
         private void AddBtype(IBType data)
@@ -116,21 +116,21 @@ namespace Minibusiness.BaseInfo
             {
                 data.Remove(BTypeModel.ID);
             }
-            var f2 = new BTypeEdit(data);
+            var edit = new BTypeEdit(data);
             // A copy starts from no old opening balances, so the whole balances shown are sent.
-            f2.oldIniArTotal = f2.oldIniApTotal = 0;
-            f2.Operated += operated;
-            f2.Confirmed += f2.AddBtype;
-            f2.ShowModal();
+            edit.oldIniArTotal = edit.oldIniApTotal = 0;
+            edit.Operated += operated;
+            edit.Confirmed += edit.AddBtype;
+            edit.ShowModal();
         }
 
         internal static void Edit(IHashObject data, OperatedEvent<IBType> operated)
         {
             if (operated == null) return;
-            var f2 = new BTypeEdit(data);
-            f2.Operated += operated;
-            f2.Confirmed += f2.UpdateBtype;
-            f2.ShowModal();
+            var edit = new BTypeEdit(data);
+            edit.Operated += operated;
+            edit.Confirmed += edit.UpdateBtype;
+            edit.ShowModal();
         }
 
         #endregion

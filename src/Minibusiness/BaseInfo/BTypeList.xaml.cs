@@ -223,7 +223,7 @@ namespace Minibusiness.BaseInfo
         {
             //搜索条件窗体
             BaseSimpleCondition condition = new BaseSimpleCondition();
-            condition.Ok += (sender1, e1) =>
+            condition.Ok += (okSender, okArgs) =>
             {
                 // An empty search value closes the dialog without querying.
                 if (condition.edtQueryCondition.Value == null) return;

@@ -194,10 +194,10 @@ namespace Minibusiness.BaseInfo
                         //满足父节点
                         if ( tree.SelectedNode.ParentNode != null )
                         {
-                                IHashObject data1 = (IHashObject)tree.SelectedNode.ParentNode.Data;
+                                IHashObject parentData = (IHashObject)tree.SelectedNode.ParentNode.Data;
                                 // Keeps the parent's stored child count in step with the tree
                                 // after a sibling is added.
-                                data1[ClassModel.SonNum] = (int)data1.GetValue<int>( ClassModel.SonNum ) + 1;
+                                parentData[ClassModel.SonNum] = parentData.GetValue<int>( ClassModel.SonNum ) + 1;
 
                         }
                 }
@@ -221,10 +221,10 @@ namespace Minibusiness.BaseInfo
                                 Text = item.FullName,
                                 Data = item
                         };
-                        IHashObject data1 = (IHashObject)tree.SelectedNode.Data;
+                        IHashObject selectedData = (IHashObject)tree.SelectedNode.Data;
                         // The selected node gains a child, so its SonNum goes up before the node
                         // is appended.
-                        data1[ClassModel.SonNum] = (int)data1.GetValue<int>( ClassModel.SonNum ) + 1;
+                        selectedData[ClassModel.SonNum] = selectedData.GetValue<int>( ClassModel.SonNum ) + 1;
                         tree.AppendChild( node, tree.SelectedNode );
                 }
                 //编辑操作
@@ -288,7 +288,7 @@ namespace Minibusiness.BaseInfo
                                                 // Decrements the parent's SonNum before Remove,
                                                 // while ParentNode can still be reached through the
                                                 // node.
-                                                obj[ClassModel.SonNum] = (int)obj.GetValue<int>( ClassModel.SonNum ) - 1;
+                                                obj[ClassModel.SonNum] = obj.GetValue<int>( ClassModel.SonNum ) - 1;
                                         }
                                         node.Remove();
                         } ) );

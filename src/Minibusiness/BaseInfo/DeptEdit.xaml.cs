@@ -59,15 +59,13 @@ namespace Minibusiness.BaseInfo
 
         private IHashObject GetFormData()
         {
-            var data = base.SaveData();
-            return data;
+            return base.SaveData();
         }
 
         private void AddDeptType(IDeptType data)
         {
             this.Service.AddDept(data, result =>
                                            {
-                                               var ho = (IHashObject) result;
                                                // Reports the added department to the caller before
                                                // closing the dialog.
                                                this.operated(result);
@@ -113,7 +111,7 @@ namespace Minibusiness.BaseInfo
             var data = base.SaveData<IDeptType>();
             // The full name is required; with an empty name the dialog stays open and nothing is
             // sent.
-            if (string.IsNullOrEmpty(((IHashObject) data).GetValue<string>("fullname")))
+            if (string.IsNullOrEmpty(data.GetValue<string>("fullname")))
             {
                 MessageBox.Show("全名不能为空！");
             }

@@ -86,7 +86,7 @@ namespace Minibusiness.BaseInfo
                 // The id is read after confirmation, so the row selected then is the one deleted;
                 // the service takes an array but one id is sent.
                 Service.DeleteDeptType(new[] { grid.SelectedRowData[DeptModel.ID].ToString() },
-                    (resultt) =>
+                    (count) =>
                     {
                         // The grid row is removed only after the server replies.
                         grid.DeleteSelectedRow();                        
@@ -99,7 +99,7 @@ namespace Minibusiness.BaseInfo
         private void Search_Click(object sender, EventArgs e)
         {
             var condition = new BaseSimpleCondition();
-            condition.Ok += (sender1, e1) =>
+            condition.Ok += (okSender, okArgs) =>
             {
                 // An empty search text cancels the search without refreshing.
                 if (condition.edtQueryCondition.Value == null) return;

@@ -67,8 +67,7 @@ namespace Minibusiness.BaseInfo
         /// <returns>已包含表单数据的HashObject</returns>
         private IHashObject GetFormData()
         {
-            IHashObject hobj = this.SaveData();
-            return hobj;
+            return this.SaveData();
         }
 
         #region 添加/编辑
@@ -76,15 +75,15 @@ namespace Minibusiness.BaseInfo
         #region 按钮事件
         private void Sure_Click(object sender, EventArgs e)
         {
-            IHashObject hobj = this.SaveData<IEType>();
+            IHashObject formData = this.SaveData<IEType>();
             // The department name is read from the selector's display text, not from the saved
             // data, so it is captured before the service call and put back onto the returned
             // record.
-            deptname = ((EditBase)selectorDept).Text;
-            hobj[ETypeModel.DeptName] = deptname;
+            deptname = selectorDept.Text;
+            formData[ETypeModel.DeptName] = deptname;
             // Confirmed holds exactly one handler, set by Add or Edit, so the form must be opened
             // through them; a form built directly would fail here with no handler.
-            this.Confirmed((IEType)hobj);
+            this.Confirmed((IEType)formData);
         }
         private void Cancel_Click(object sender, EventArgs e)
         {
@@ -150,10 +149,10 @@ namespace Minibusiness.BaseInfo
             // This line runs even when data is null, so a null record fails here despite the check
             // above.
             data[ETypeModel.IsDeleted] = false;
-            var f2 = new ETypeEdit(data);
-            f2.operated+=operated;
-            f2.Confirmed += f2.AddEType;
-            f2.ShowModal();
+            var edit = new ETypeEdit(data);
+            edit.operated+=operated;
+            edit.Confirmed += edit.AddEType;
+            edit.ShowModal();
 
         }
 
@@ -166,10 +165,10 @@ namespace Minibusiness.BaseInfo
         {
             // Without a callback the edit form is not opened.
             if (operated == null) return;
-            var f2 = new ETypeEdit(data);
-            f2.operated += operated;
-            f2.Confirmed += f2.UpdateEType;
-            f2.ShowModal();
+            var edit = new ETypeEdit(data);
+            edit.operated += operated;
+            edit.Confirmed += edit.UpdateEType;
+            edit.ShowModal();
         }
         #endregion
 

@@ -33,7 +33,7 @@ namespace Minibusiness.BaseInfo
 
         private void DoInit()
         {
-            TreeNode node1 = new TreeNode();
+            TreeNode node = new TreeNode();
         }
 
         private void EmptyAdd_Click(object sender, EventArgs e)
@@ -76,7 +76,7 @@ namespace Minibusiness.BaseInfo
                 if (!result) return;
                 // The id is read again when the confirm answer arrives, so it applies to whichever
                 // row is selected at that moment.
-                Service.DeleteETypes(new System.Collections.Generic.List<string>() { grid.SelectedRowData[ETypeModel.ID].ToString() }, result1 =>
+                Service.DeleteETypes(new System.Collections.Generic.List<string>() { grid.SelectedRowData[ETypeModel.ID].ToString() }, count =>
                 {
                     // The grid row is removed only after the server replies.
                     grid.DeleteSelectedRow();
@@ -97,20 +97,20 @@ namespace Minibusiness.BaseInfo
         private void Search_Click(object sender, EventArgs e)
         {
             var condition = new BaseSimpleCondition();
-            condition.Ok += delegate(object sender1, System.ComponentModel.CancelEventArgs e1)
+            condition.Ok += delegate(object okSender, System.ComponentModel.CancelEventArgs okArgs)
             {
                 // An empty search value closes the dialog without running a query.
                 if (condition.edtQueryCondition.Value == null) 
                     return;
-                string queryFiled = "";
+                string queryField = "";
                 if (null != condition.drpQueryMode.Value)
-                    queryFiled = condition.drpQueryMode.Value.ToString();
+                    queryField = condition.drpQueryMode.Value.ToString();
                 string queryValue = condition.edtQueryCondition.Value.ToString();
                 IHashObject query = grid.Pager.QueryParams.Clone();
                 // Search uses the searchMode, searchField and searchText keys, which differ from
                 // the queryField and queryValue keys used by DataBind and GetEtypesLikeKey.
                 query["searchMode"] = true;
-                query["searchField"] = queryFiled;
+                query["searchField"] = queryField;
                 query["searchText"] = queryValue;
                 grid.Pager.Refresh(query,()=>{});
             };
@@ -120,13 +120,13 @@ namespace Minibusiness.BaseInfo
         /// <summary>
         /// 模糊查询
         /// </summary>
-        /// <param name="queryFiled"></param>
+        /// <param name="queryField"></param>
         /// <param name="queryValue"></param>
-        private void GetEtypesLikeKey(string queryFiled, string queryValue)
+        private void GetEtypesLikeKey(string queryField, string queryValue)
         {
             if (string.IsNullOrEmpty(queryValue)) return;
             IHashObject query = grid.Pager.QueryParams.Clone();
-            query["queryField"] = queryFiled;
+            query["queryField"] = queryField;
             query["queryValue"] = queryValue;
             grid.Pager.Refresh(query);
         }

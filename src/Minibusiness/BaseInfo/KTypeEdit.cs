@@ -40,7 +40,7 @@ namespace Minibusiness.BaseInfo
 
                 private void Sure_Click(object sender, EventArgs e)
                 {
-                        IHashObject data = (IHashObject)SaveData<IKType>();
+                        IHashObject data = SaveData<IKType>();
                         // The class name is dropped before saving and put back in the callbacks so
                         // the caller still sees it.
                         className = data.GetValue<string>( "classname"); //保存到全局变量中以供回调事件使用(回调事件中无classname属性)
@@ -60,7 +60,7 @@ namespace Minibusiness.BaseInfo
                 {
                         Service.AddKType( data, (result) =>
                         {
-                                IHashObject obj = (IHashObject)result;
+                                IHashObject obj = result;
                                 // The returned entity has no class name, so the saved one is
                                 // restored before operated is notified.
                                 obj[KTypeModel.ClassName] = className;
@@ -75,7 +75,7 @@ namespace Minibusiness.BaseInfo
                         Service.UpdateKType( data, () =>
                         {
                                 //向对象中添加classname字段
-                                ((IHashObject)data)[KTypeModel.ClassName] = className;
+                                data[KTypeModel.ClassName] = className;
                                 operated( data );
                                 DoOk();
                         } );

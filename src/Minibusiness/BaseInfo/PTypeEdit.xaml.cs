@@ -52,7 +52,7 @@ namespace Minibusiness.BaseInfo
         {
             // The edited opening values are read from the saved form and compared later in
             // UpdatePType.
-            IHashObject dataPType = (IHashObject)this.SaveData<IPType>();
+            IHashObject dataPType = this.SaveData<IPType>();
             #region 判断修改期初 
             //如果保存的和原来的期初值不相同，询问是否要修改
             price = dataPType.GetValue<decimal>("iniprice");
@@ -111,7 +111,7 @@ namespace Minibusiness.BaseInfo
 
         private void HandlePType(IPType result)
         {
-            IHashObject o = (IHashObject)result;
+            IHashObject o = result;
             // The result carries no class name, so the one chosen on the form is restored. The
             // caller uses it to place the product under its original or new node.
             o[PTypeModel.ClassName] = className;//修改后该商品在原节点或者新节点

@@ -178,7 +178,7 @@ namespace Minibusiness.BaseInfo
         private void Search_Click(object sender, EventArgs e)
         {
             PTypeCondition condition = new PTypeCondition();
-            condition.Ok += (sender1, e1) =>
+            condition.Ok += (okSender, okArgs) =>
                                 {
                                     // An empty search text cancels the search; an empty mode is
                                     // sent as an empty string.
@@ -220,9 +220,7 @@ namespace Minibusiness.BaseInfo
             if (grid.SelectedRowData == null)
                 return;
 
-            IHashObject row = grid.SelectedRowData.Clone();
-
-            PTypeEdit.Edit(row, Edited);
+            PTypeEdit.Edit(grid.SelectedRowData.Clone(), Edited);
         }
     }
 }
