@@ -73,10 +73,10 @@ namespace Minibusiness.Bill
         {
 
 
-            var ihData = grid.SelectedRowData;
-            if (ihData == null)
+            var row = grid.SelectedRowData;
+            if (row == null)
                 return;
-            UInt64 id = ihData.GetValue<UInt64>("id");
+            UInt64 id = row.GetValue<UInt64>("id");
 
             // After copying, the pager reloads so the new bill shows up in the list.
             Service.CopyBill(id, delegate()
@@ -102,8 +102,8 @@ namespace Minibusiness.Bill
             // page opens.
             if (grid.SelectedRowIndex < 0)
                 return;
-            var ihData = grid.SelectedRowData;
-            AppUtils.ShowBillPage((BillKind)ihData.GetValue<int>("billkind"), ihData.GetValue<UInt64>("id"), billMode);
+            var row = grid.SelectedRowData;
+            AppUtils.ShowBillPage((BillKind)row.GetValue<int>("billkind"), row.GetValue<UInt64>("id"), billMode);
         }
 
         void DoBillTypeChanged(object sender, EventArgs e)

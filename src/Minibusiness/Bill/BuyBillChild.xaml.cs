@@ -27,7 +27,7 @@ namespace Minibusiness.Bill
 
             // This is the only bill kind offered in the "kind" dropdown; its value is 34.
             var kindList = new HashObjectList();
-            kindList.Add(NewState("进货单", 34));
+            kindList.Add(NewState("进货单", (int)BillKind.Buy));
             (this.grid.Columns["kind"] as DropDownColumn).DataSource = kindList;
         }
 
@@ -36,11 +36,11 @@ namespace Minibusiness.Bill
         /// </summary>
         private IHashObject NewState(string name, int value)
         {
-            var hobj = new HashObject();
-            hobj["name"] = name;
-            hobj["value"] = value;
+            var item = new HashObject();
+            item["name"] = name;
+            item["value"] = value;
 
-            return hobj;
+            return item;
         }
 
 
@@ -74,8 +74,7 @@ namespace Minibusiness.Bill
         /// <returns>已包含表单数据的HashObject</returns>
         private IHashObject GetFormData()
         {
-            IHashObject hobj = this.SaveData();           
-            return hobj;
+            return this.SaveData();
         }
           private void DoSelect(object sender, System.EventArgs e)
         {

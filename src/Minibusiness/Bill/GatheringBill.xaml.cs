@@ -34,7 +34,7 @@ namespace Minibusiness.Bill
         public override void Initialize()
         {
             base.Initialize();
-            ((SelectorEdit) this.sourceBillCode).SelectorPageParams[BillModel.BillKind] = 1;
+            this.sourceBillCode.SelectorPageParams[BillModel.BillKind] = 1;
             this.BillDate.Value = DateTime.Now;
             // The gathering date starts equal to the bill date so both show the same moment on a
             // fresh receipt.

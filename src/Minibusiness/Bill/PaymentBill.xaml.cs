@@ -160,9 +160,9 @@ namespace Minibusiness.Bill
         /// <param name="e"></param>
         private void BtnLoadDraft_Click(object sender, EventArgs e)
         {
-            DraftBillList drafForm = new DraftBillList(BillKind.PaymentBill);
-            drafForm.Ok += LoadingDraft;
-            drafForm.ShowModal();
+            DraftBillList draftForm = new DraftBillList(BillKind.PaymentBill);
+            draftForm.Ok += LoadingDraft;
+            draftForm.ShowModal();
         }
 
         private void LoadingDraft(object sender, EventArgs e)

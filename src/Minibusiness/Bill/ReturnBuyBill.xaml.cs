@@ -204,7 +204,7 @@ namespace Minibusiness.Bill
             BuyBillChild billChildList = new BuyBillChild(filterData);
 
             //新增时打算选中这个字段，这里先进行删除处理
-            (filterData as IDictionary<string, object>).Remove(BuyBillChildModel.ID);
+            filterData.Remove(BuyBillChildModel.ID);
             billChildList.Add(filterData, Added);
             // Two Ok handlers run in this order: first the chosen purchase bill is bound, then the
             // department is filled from etypeselector.
@@ -325,9 +325,9 @@ namespace Minibusiness.Bill
         private void etypeselector_Selected(object sender, EventArgs e)
         {
             // Throws if no employee is selected, since Value is null then.
-            string strEtypID = etypeselector.Value.ToString();
+            string etypeid = etypeselector.Value.ToString();
 
-            Service.GetBTypeByETypeId(strEtypID, delegate(IHashObject result)
+            Service.GetBTypeByETypeId(etypeid, delegate(IHashObject result)
             {
                 // A null reply leaves the department as it was.
                 if (null == result) return;

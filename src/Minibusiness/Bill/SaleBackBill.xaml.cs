@@ -160,7 +160,7 @@ namespace Minibusiness.Bill
  
         private void Added(IHashObject data)
         {
-            (grid as DataGrid).AppendRowData(data);
+            grid.AppendRowData(data);
         }
 
        
@@ -199,12 +199,12 @@ namespace Minibusiness.Bill
         void DoSelectionBeforeChanged(object sender, EventArgs e)
         {
             // A row that has no product code or no product name cannot stay selected.
-            IHashObject ihData = (sender as DataGrid).SelectedRowData;
-            if (ihData == null)
+            IHashObject row = (sender as DataGrid).SelectedRowData;
+            if (row == null)
                 return;
 
-            string pcode = ihData.GetValue<string>("pusercode");
-            string pname = ihData.GetValue<string>("pfullname");
+            string pcode = row.GetValue<string>("pusercode");
+            string pname = row.GetValue<string>("pfullname");
 
             if (string.IsNullOrEmpty(pcode) || string.IsNullOrEmpty(pname))
             {
@@ -244,28 +244,28 @@ namespace Minibusiness.Bill
         /// total becomes 7.50. It returns without change when no row is selected or the price field
         /// is absent or empty.
         /// </summary>
-        void DoChange(string priceField, string totalFiled)
+        void DoChange(string priceField, string totalField)
         {
 
-            IHashObject ihData = (grid as DataGrid).SelectedRowData;
-            if (ihData == null)
+            IHashObject row = grid.SelectedRowData;
+            if (row == null)
                 return;
-            if (ihData.ContainsKey(priceField) == false)
+            if (row.ContainsKey(priceField) == false)
                 return;
-            if (String.IsNullOrEmpty(ihData.GetValue<string>(priceField)))
+            if (String.IsNullOrEmpty(row.GetValue<string>(priceField)))
                 return;
-            // An empty qty clears all three totals, not just the one named by totalFiled, so no
+            // An empty qty clears all three totals, not just the one named by totalField, so no
             // line keeps a total for a quantity that is gone.
-            if (String.IsNullOrEmpty(ihData.GetValue<string>("qty")))
+            if (String.IsNullOrEmpty(row.GetValue<string>("qty")))
             {
-                ihData["total"] = null;
-                ihData["taxtotal"] = null;
-                ihData["discounttotal"] = null;
+                row["total"] = null;
+                row["taxtotal"] = null;
+                row["discounttotal"] = null;
             }
             else
-                ihData[totalFiled] = ihData.GetValue<Decimal>("qty") * ihData.GetValue<Decimal>(priceField);
+                row[totalField] = row.GetValue<Decimal>("qty") * row.GetValue<Decimal>(priceField);
 
-            (grid as DataGrid).ModifySelectedRowData(ihData);
+            grid.ModifySelectedRowData(row);
 
         }
       
@@ -291,19 +291,19 @@ namespace Minibusiness.Bill
         /// </summary>
         void ptypeselector_selected(object sender, SelectorSelectedEventArgs e)
         {
-            var ihData = (grid as DataGrid).SelectedRowData;
+            var row = grid.SelectedRowData;
 
-            string ktypename = ihData.GetValue<string>("kfullname");
-            UInt64 ktypeid = ihData.GetValue<UInt64>("ktypeid");
+            string ktypename = row.GetValue<string>("kfullname");
+            UInt64 ktypeid = row.GetValue<UInt64>("ktypeid");
 
             if (ktypeid == 0 || String.IsNullOrEmpty(ktypename))
             {
 
-                ihData["ktypeid"] = ktypeselector.Value;
-                ihData["kfullname"] = ktypeselector.Text;
+                row["ktypeid"] = ktypeselector.Value;
+                row["kfullname"] = ktypeselector.Text;
             }
 
-            (grid as DataGrid).ModifySelectedRowData(ihData);
+            grid.ModifySelectedRowData(row);
         }
 
         void Show_BuyBill(object sender, EventArgs e)

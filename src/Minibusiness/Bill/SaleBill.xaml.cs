@@ -92,18 +92,18 @@ namespace Minibusiness.Bill
         #region 事件
         private void DoSaveBill(Object sender, EventArgs e)
         {
-            IBill newBill = this.SaveData<IBill>();
-            newBill.Kind = BillKind.Sale;
+            IBill bill = this.SaveData<IBill>();
+            bill.Kind = BillKind.Sale;
 
             // Only New creates a bill; any other mode updates it. The server's returned bill
             // replaces the form data in both cases.
             if (this.BillMode == BillMode.New)
             {
-                Service.CreateBill(newBill, newBill2 => { MessageBox.Show("过账成功"); DataSource = newBill2; });
+                Service.CreateBill(bill, newBill => { MessageBox.Show("过账成功"); DataSource = newBill; });
             }
             else 
             {                
-                Service.UpdateBill(newBill, newBill2 => { MessageBox.Show("修改成功"); DataSource = newBill2; });
+                Service.UpdateBill(bill, newBill => { MessageBox.Show("修改成功"); DataSource = newBill; });
             }
 
         }
@@ -114,10 +114,10 @@ namespace Minibusiness.Bill
             bill.Kind = BillKind.Sale;
 
             // The draft is saved with Kind set to Sale, so it shows up in the sale draft list.
-            Service.SaveDraft(bill, (data1) =>
+            Service.SaveDraft(bill, (newBill) =>
                                         {
                                             MessageBox.Show("已存入草稿");
-                                            DataSource = data1;
+                                            DataSource = newBill;
                                         });
         }
 
@@ -170,7 +170,7 @@ namespace Minibusiness.Bill
         /// changes when no row is selected, the price field is absent, or the price is empty. An
         /// empty qty clears all three totals, whichever price changed.
         /// </summary>
-        private void DoChange(string priceField, string totalFiled)
+        private void DoChange(string priceField, string totalField)
         {
            IHashObject data = grid.SelectedRowData;
             if (data == null)
@@ -187,7 +187,7 @@ namespace Minibusiness.Bill
 
             }
             else
-                data[totalFiled] = data.GetValue<decimal>("qty")*data.GetValue<decimal>(priceField);
+                data[totalField] = data.GetValue<decimal>("qty")*data.GetValue<decimal>(priceField);
             // The edited row is written back so the grid shows the new totals.
             grid.ModifySelectedRowData(data);
         }

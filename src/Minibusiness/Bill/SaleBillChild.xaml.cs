@@ -41,7 +41,7 @@ namespace Minibusiness.Bill
             IHashObjectList listKind = new HashObjectList();
             // Only kind 11 is listed, so rows with any other kind value have no matching entry in
             // the drop-down.
-            listKind.Add(NewState("销售单", 11));
+            listKind.Add(NewState("销售单", (int)BillKind.Sale));
             
             ((grid.Columns["kind"] as Carpa.Windows.Controls.DropDownColumn).DataSource) = listKind;
         }
@@ -74,8 +74,7 @@ namespace Minibusiness.Bill
         private IHashObject GetFormData()
         {
             // Returns whatever the base form's SaveData collects from the bound controls.
-            IHashObject entity =  this.SaveData();
-            return entity;
+            return this.SaveData();
         }
         #endregion
         public SaleBillChildServerProxy Service

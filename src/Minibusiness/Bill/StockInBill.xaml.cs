@@ -122,9 +122,9 @@ namespace Minibusiness.Bill
             };    
 
          
-            foreach (string filedName in nameList)
+            foreach (string controlName in nameList)
             {
-                IControl control = this.FindControl<IControl>(filedName);
+                IControl control = this.FindControl<IControl>(controlName);
                 // A control that cannot be found is skipped, and the rest of the list still follows
                 // the mode.
                 if(control==null)//有些控件自定义名字跟通用控件列表一模一样没有Name

@@ -120,19 +120,19 @@ namespace Minibusiness.Bill
             {
                 "billdate", "billcode", "etypeselector", "ktypeselector", "deptselector", "summary", "grid", "btnLoadDraft", "btnValidateDraft", "btnValidateSave"
             };
-            foreach (string li in list)
+            foreach (string name in list)
             {
-                IControl filed = FindControl<IControl>(li);
+                IControl control = FindControl<IControl>(name);
                 // A name it cannot find is skipped, and the controls listed after it still follow
                 // the mode.
-                if (filed == null)
+                if (control == null)
                 {
                     continue;
                 }
-                if (filed is DataGrid)
-                    (filed as DataGrid).IsReadOnly = (BillMode == BillMode.View);
+                if (control is DataGrid)
+                    (control as DataGrid).IsReadOnly = (BillMode == BillMode.View);
                 else
-                    filed.IsEnabled = !(BillMode == BillMode.View);
+                    control.IsEnabled = !(BillMode == BillMode.View);
             }
         }
 
@@ -172,10 +172,10 @@ namespace Minibusiness.Bill
         {
             var row = grid.SelectedRowData;
 
-            var ptypeId = row.GetValue<ulong>("ktypeid");
-            var ptypeFullName = row.GetValue<string>("kfullname");
+            var ktypeId = row.GetValue<ulong>("ktypeid");
+            var ktypeName = row.GetValue<string>("kfullname");
 
-            if (ptypeId == 0 || string.IsNullOrEmpty(ptypeFullName))
+            if (ktypeId == 0 || string.IsNullOrEmpty(ktypeName))
             {
                 row["ktypeid"] = ktypeselector.Value;
                 row["kfullname"] = ktypeselector.Text;
