@@ -29,7 +29,7 @@ namespace Minibusiness
             //日期参数窗体
             DateCondition condition = new DateCondition();
 
-            condition.Ok += (sender1, e1) =>
+            condition.Ok += (okSender, okArgs) =>
             {
 
                 // The report page receives the dialog's saved fields as its parameters, and opens
@@ -46,7 +46,7 @@ namespace Minibusiness
         {
             KTypeCondition condition = new KTypeCondition();
 
-            condition.Ok += (sender1, e1) =>
+            condition.Ok += (okSender, okArgs) =>
             {
 
                 // The stock report opens with the condition dialog's saved data, and only after

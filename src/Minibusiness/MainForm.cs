@@ -18,16 +18,16 @@ namespace Minibusiness
         /// </summary>
         protected override void InitializeAction()
         {
-            MenuItem menuItem1 =  GetControl<MenuItem>("__menuItem1");
-            MenuItem menuItem2 = GetControl<MenuItem>("__menuItem2");
+            MenuItem billListMenuItem =  GetControl<MenuItem>("__menuItem1");
+            MenuItem goodsStockMenuItem = GetControl<MenuItem>("__menuItem2");
 
             this.mdiPanel = GetControl<MDIPanel>("mdiPanel");
 
 
             MainAction action = (MainAction)Action;
-            menuItem1.Click += action.DoShowBillList;
+            billListMenuItem.Click += action.DoShowBillList;
 
-            menuItem2.Click += action.DoShowGoodsStockList;
+            goodsStockMenuItem.Click += action.DoShowGoodsStockList;
         }
     }
 }

@@ -89,13 +89,13 @@ namespace Minibusiness.Common
             Type type = this.GetType();
             foreach (FieldInfo prop in type.GetFields())
             {
-                string filedname = prop.Name.ToLower();
-                if (obj.ContainsKey(filedname) || obj.ContainsKey(prop.Name))
+                string lowerName = prop.Name.ToLower();
+                if (obj.ContainsKey(lowerName) || obj.ContainsKey(prop.Name))
                 {
                     try
                     {
                         Object value = null;
-                        if (obj.ContainsKey(filedname)) { value = obj[filedname]; }
+                        if (obj.ContainsKey(lowerName)) { value = obj[lowerName]; }
                         if (obj.ContainsKey(prop.Name)) { value = obj[prop.Name]; }
 
                         // Null and DBNull values are skipped, so the field keeps whatever value it

@@ -22,7 +22,7 @@ namespace Minibusiness.Misc
         /// </summary>
         private void selectorKtype_SelectorSelected(object sender, SelectorSelectedEventArgs e)
         {
-            KtypeSelector page = (KtypeSelector)((SelectorEventArgs)e).Form;
+            KtypeSelector page = (KtypeSelector)e.Form;
             selectorKtype.Value = page.SelectedRowData.GetValue<ulong>("ktypeid");
             selectorKtype.Text = page.SelectedRowData.GetValue<string>("kfullname");
         }

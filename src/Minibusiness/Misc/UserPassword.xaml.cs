@@ -44,8 +44,7 @@ namespace Minibusiness.Misc
 
         internal static void Show(IHashObject data)
         {
-            UserPassword up = new UserPassword(data);
-            up.ShowModal();
+            new UserPassword(data).ShowModal();
         }
 
         //确定

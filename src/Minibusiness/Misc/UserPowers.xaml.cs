@@ -71,7 +71,7 @@ namespace Minibusiness.Misc
                 if (!result) return;
                 // The selected row's id is sent as a one-item list, and the row leaves the grid
                 // only after the server call succeeds.
-                Service.DeleteETypes(new List<string> { grid.SelectedRowData[UserPowersModel.ID].ToString() }, (result1) =>
+                Service.DeleteETypes(new List<string> { grid.SelectedRowData[UserPowersModel.ID].ToString() }, (count) =>
                 {
                     grid.DeleteSelectedRow();
                 });

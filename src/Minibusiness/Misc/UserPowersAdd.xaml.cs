@@ -70,9 +70,7 @@ namespace Minibusiness.Misc
 		}
 		
 		private IHashObject GetFormData(){
-			IHashObject item = this.SaveData();
-			
-			return item;
+			return this.SaveData();
 		}
 	}
 }

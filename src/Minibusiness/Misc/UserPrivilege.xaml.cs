@@ -49,8 +49,7 @@ namespace Minibusiness.Misc
 
         internal static void Show(IHashObject data)
         {
-            UserPrivilege userPrivilege = new UserPrivilege(data);
-            userPrivilege.ShowModal();
+            new UserPrivilege(data).ShowModal();
         }
     }
 }

@@ -44,11 +44,10 @@ namespace Minibusiness.Report {
         /// </summary>
         private void DoQuery( object sender, EventArgs e ) {
             Minibusiness.Misc.KTypeCondition condition = new Minibusiness.Misc.KTypeCondition();
-            condition.Ok += delegate( object sender1, CancelEventArgs e1 ) {
+            condition.Ok += delegate( object okSender, CancelEventArgs okArgs ) {
                 // The cast assumes the selector holds a UInt64. An empty selection would fail to
                 // unbox.
-                UInt64 ktypeid = ( UInt64 )condition.selectorKtype.Value;
-                this.DataBind( ktypeid );
+                this.DataBind( ( UInt64 )condition.selectorKtype.Value );
             };
             condition.ShowModal();
         }
@@ -85,10 +84,10 @@ namespace Minibusiness.Report {
 
         private static void SetSingleParam( IList<IGoodsStockInventory> goodsList, HashObject item ) {
             // 判断库存
-            decimal x = item.GetValue<decimal>( "actually_qty" )
+            decimal difference = item.GetValue<decimal>( "actually_qty" )
                     - item.GetValue<decimal>( "qty" );
             // A count equal to the stock makes no line.
-            if ( x == 0 )
+            if ( difference == 0 )
                 return;
             // 盘点单据体
             IGoodsStockInventory param = HashEntity.Create<IGoodsStockInventory>();
@@ -96,12 +95,12 @@ namespace Minibusiness.Report {
             param.KTypeID = item.GetValue<ulong>( "ktypeid" );
             // The direction is carried by the bill kind, so the quantity is always non-negative.
             // For example, counted 8 against 10 in stock gives Qty 2 on a loss bill.
-            param.Qty = Math.Abs( x );
+            param.Qty = Math.Abs( difference );
             param.Price = item.GetValue<decimal>( "price" );
             // The client clock supplies the bill date.
             param.BillDate = DateTime.Now;
             // 判断数量大于0 则为盘盈，否则为盘亏
-            if ( x > 0 )
+            if ( difference > 0 )
                 param.BillKind = BillKind.InventIncrease;
             else
                 param.BillKind = BillKind.InventRreduce;
@@ -126,11 +125,11 @@ namespace Minibusiness.Report {
                 row[ "total" ] = null;
                 this.grid.ModifySelectedRowData( row );
             } else {
-                decimal x = row.GetValue<decimal>( "actually_qty" )
+                decimal difference = row.GetValue<decimal>( "actually_qty" )
                     - row.GetValue<decimal>( "qty" );
                 // The profit or loss amount equals the difference times the price. For example,
                 // (12 - 10) x 5 = 10, and a shortage gives a negative total.
-                row[ "total" ] = x * row.GetValue<decimal>( "price" );
+                row[ "total" ] = difference * row.GetValue<decimal>( "price" );
                 this.grid.ModifySelectedRowData( row );
             }
         }

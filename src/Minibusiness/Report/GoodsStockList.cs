@@ -86,9 +86,7 @@ namespace Minibusiness.Report
                 private void Stock_SelectorSelected( object sender, SelectorSelectedEventArgs e )
                 {
                         Minibusiness.Selectors.KtypeSelector kType = e.Form as Minibusiness.Selectors.KtypeSelector;
-                        IHashObject data = kType.grid.SelectedRowData;
-                        SelectorEdit selector = (SelectorEdit)sender;
-                        SetSelectorEditValue( data, selector );
+                        SetSelectorEditValue( kType.grid.SelectedRowData, (SelectorEdit)sender );
                        
                 }
 

@@ -30,11 +30,8 @@ namespace Minibusiness.Selectors
         internal void DoQuery(object sender,EventArgs e)
         {
            
-            var queryField = "queryField";
-            var queryValue = "queryValue";
-
             var searchargs = new HashObject(
-                new string[] { queryField, queryValue },
+                new string[] { "queryField", "queryValue" },
                 new Object[] { drpQueryMode.Value, edtQueryCondition.Value });
             this.grid.Pager.Refresh(searchargs);
           
@@ -46,20 +43,20 @@ namespace Minibusiness.Selectors
         /// </summary>
         private void SetQueryModeList()
         {
-            IHashObjectList dp = new HashObjectList();
-            foreach (var kp in (new string[][] { 
+            IHashObjectList list = new HashObjectList();
+            foreach (var entry in (new string[][] { 
                 new string[] { "Text", "快速查询", null }
                 , new string[] { "Text", "按编号查询", "usercode" }
                 , new string[] { "Text", "按全名查询", "fullname" }
                 , new string[] { "Text", "按拼音码查询", "pycode" }
             }))
             {
-                IHashObject hb = new HashObject();
-                hb["Text"] = kp[1];
-                hb["Value"] = kp[2];
-                dp.Add(hb);
+                IHashObject item = new HashObject();
+                item["Text"] = entry[1];
+                item["Value"] = entry[2];
+                list.Add(item);
             }
-            this.drpQueryMode.DataSource = dp;
+            this.drpQueryMode.DataSource = list;
             // Index 0 is the quick query entry, whose Value is null.
             this.drpQueryMode.SelectedIndex = 0;
         }
@@ -76,11 +73,11 @@ namespace Minibusiness.Selectors
             }
         }
 
-        IHashObject db;
+        IHashObject selected;
         public IHashObject SelectedRowData
         {
-            get { return db; }
-            private set { db = value; }
+            get { return selected; }
+            private set { selected = value; }
         }
 
     }

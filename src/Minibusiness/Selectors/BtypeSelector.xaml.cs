@@ -56,10 +56,10 @@ namespace Minibusiness.Selectors
 
         private void DoQuery(object sender, EventArgs e)
         {
-            var paramHo = new HashObject(new[] {"queryField", "queryValue"},
+            var filters = new HashObject(new[] {"queryField", "queryValue"},
                                          new[] {drpQueryMode.Value, edtQueryCondition.Value});
             // Starts a paged search; the pager sends the field and value with each page request.
-            this.grid.Pager.Refresh(paramHo);
+            this.grid.Pager.Refresh(filters);
         }
 
         private void SetQueryModeList()

@@ -37,12 +37,12 @@ namespace Minibusiness.Selectors
 
         internal void DoQuery(object sender, EventArgs e)
         {
-            var paramHo = new HashObject(
+            var filters = new HashObject(
                 new[] {"queryField", "queryValue"},
                 new[] {drpQueryMode.Value, edtQueryCondition.Value});
             // The field and value are sent as a pair; a null field asks the server for quick
             // search.
-            this.grid.Pager.Refresh(paramHo);
+            this.grid.Pager.Refresh(filters);
         }
 
         private void SetQueryModeList()

@@ -68,11 +68,11 @@ namespace Minibusiness.Selectors
 
         private void DoQuery(object sender, EventArgs e)
         {
-            var paramHo = new HashObject(
+            var filters = new HashObject(
                 new[] {"queryField", "queryValue"},
                 new[] {drpQueryMode.Value, edtQueryCondition.Value});
             // Reloads the grid from the first page with the chosen field and search text.
-            this.grid.Pager.Refresh(paramHo);
+            this.grid.Pager.Refresh(filters);
         }
     }
 }
