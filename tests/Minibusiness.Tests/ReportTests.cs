@@ -102,16 +102,16 @@ namespace Minibusiness.Tests
         }
 
         // As GoodsStockInventoryList.SetSingleParam turns a counted row into an inventory line.
-        static IGoodsStockInventory Counted(IHashObject row, decimal actually)
+        static IGoodsStockInventory Counted(IHashObject row, decimal actual)
         {
-            decimal x = actually - row.GetValue<decimal>("qty");
+            decimal difference = actual - row.GetValue<decimal>("qty");
             IGoodsStockInventory item = HashEntity.Create<IGoodsStockInventory>();
             item.PTypeID = row.GetValue<ulong>("ptypeid");
             item.KTypeID = row.GetValue<ulong>("ktypeid");
-            item.Qty = Math.Abs(x);
+            item.Qty = Math.Abs(difference);
             item.Price = row.GetValue<decimal>("price");
             item.BillDate = new DateTime(2026, 12, 14, 9, 30, 0);
-            item.BillKind = x > 0 ? BillKind.InventIncrease : BillKind.InventRreduce;
+            item.BillKind = difference > 0 ? BillKind.InventIncrease : BillKind.InventRreduce;
             return item;
         }
 
