@@ -195,7 +195,7 @@ namespace Minibusiness.BaseInfo
             // The button text holds the current mode: "列表" means switch to flat list, which hides
             // the tree and queries class 0, meaning all classes.
             bool isList = List.Text == "列表";
-            this.tree.IsVisiable = !isList;
+            this.tree.IsVisible = !isList;
             this.tree.Width = isList ? 0d : 200d;
             IHashObject param = this.grid.Pager.QueryParams.Clone();
             param["searchMode"] = false;
@@ -245,7 +245,7 @@ namespace Minibusiness.BaseInfo
 
                 this.grid.Pager.Refresh(param, () =>
                 {
-                    this.tree.IsVisiable = false;
+                    this.tree.IsVisible = false;
                     this.tree.Width = 0d;
                     this.List.Text = "分组";
                 });

@@ -132,7 +132,7 @@ namespace Minibusiness.BaseInfo
                 /// <summary>
                 /// 树节点是否可视
                 /// </summary>
-                public bool IsVisiable
+                public new bool IsVisible
                 {
                         get
                         {

@@ -140,7 +140,7 @@ namespace Minibusiness.BaseInfo
     {
         public ClassSelectorBase(string kind)
         {
-            this.kind = kind;
+            this.Kind = kind;
         }
 
         protected override void DoButtonClick()
@@ -148,7 +148,7 @@ namespace Minibusiness.BaseInfo
             base.DoButtonClick();
 
             var selector = new ClassSelector();
-            selector.PageParams["kind"] = this.kind;
+            selector.PageParams["kind"] = this.Kind;
             selector.Ok += delegate(object sender, System.ComponentModel.CancelEventArgs e)
             {
 
@@ -161,7 +161,7 @@ namespace Minibusiness.BaseInfo
         }
 
 
-        public string kind { get; set; }
+        public string Kind { get; set; }
     }
 
 

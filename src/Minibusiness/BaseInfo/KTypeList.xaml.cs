@@ -124,7 +124,7 @@ namespace Minibusiness.BaseInfo
         void List_Click(object sender, EventArgs e)
         {
             bool isList = this.List.Text == "列表";
-            tree.IsVisiable = !isList;
+            tree.IsVisible = !isList;
             tree.Width = isList ? 0 : 200;
             var p = grid.Pager.QueryParams.Clone();
             p["searchMode"] = false;
@@ -151,7 +151,7 @@ namespace Minibusiness.BaseInfo
                 p["searchText"] = text;
                 grid.Pager.Refresh(p, () =>
                 {
-                    tree.IsVisiable = false;
+                    tree.IsVisible = false;
                     tree.Width = 0d;
                     this.List.Text = "分组";
                 });

@@ -153,7 +153,7 @@ namespace Minibusiness.BaseInfo
             // switches to a flat list.
             bool isList = List.Text == "列表";
 
-            tree.IsVisiable = !isList;
+            tree.IsVisible = !isList;
             tree.Width = isList ? 0 : 200;
 
             //列表形式
@@ -200,7 +200,7 @@ namespace Minibusiness.BaseInfo
                                     grid.Pager.Refresh(pageParams,
                                                        () =>
                                                            {
-                                                               tree.IsVisiable = false;
+                                                               tree.IsVisible = false;
                                                                tree.Width = 0;
                                                                List.Text = "分组";
                                                            });

@@ -20,7 +20,7 @@ namespace Minibusiness.Bill
         /// The row is taken from the grid's selected index, so the edit is assumed to be on the
         /// selected row.
         /// </summary>
-        internal void doQtyChange(object sender, ColumnChangeEventArgs e)
+        internal void DoQtyChange(object sender, ColumnChangeEventArgs e)
         {
             DataGrid _grid = ((Column)sender).OwningGrid;
             int rowIndex = _grid.SelectedRowIndex;
@@ -40,14 +40,14 @@ namespace Minibusiness.Bill
             else
             {
   
-                calcAllTotal(data);
+                CalcAllTotal(data);
             }
             _grid.ModifyRowData(rowIndex, data);
         }
 
     
 
-        internal void doPriceChange(object sender, ColumnChangeEventArgs e)
+        internal void DoPriceChange(object sender, ColumnChangeEventArgs e)
         {
             DataGrid _grid = ((Column)sender).OwningGrid;
             int rowIndex = _grid.SelectedRowIndex;
@@ -57,12 +57,12 @@ namespace Minibusiness.Bill
             // the next two handlers.
             if (string.IsNullOrEmpty(data.GetValue<string>("price")))
                 return;
-            _calcTotal(data);
+            CalcTotal(data);
 
             _grid.ModifyRowData(rowIndex, data);
         }
 
-        internal void doDiscountPriceChange(object sender, ColumnChangeEventArgs e)
+        internal void DoDiscountPriceChange(object sender, ColumnChangeEventArgs e)
         {
 
             DataGrid _grid = ((Column)sender).OwningGrid;
@@ -73,12 +73,12 @@ namespace Minibusiness.Bill
                 return;
 
 
-            _calcDiscountTotal(data);
+            CalcDiscountTotal(data);
 
             _grid.ModifyRowData(rowIndex, data);
         }
 
-        internal void doTaxPriceChange(object sender, ColumnChangeEventArgs e)
+        internal void DoTaxPriceChange(object sender, ColumnChangeEventArgs e)
         {
 
             DataGrid _grid = ((Column)sender).OwningGrid;
@@ -88,7 +88,7 @@ namespace Minibusiness.Bill
             if (string.IsNullOrEmpty(data.GetValue<string>("taxprice")))
                 return;
 
-            _calcTaxTotal(data);
+            CalcTaxTotal(data);
 
             _grid.ModifyRowData(rowIndex, data);
         }
@@ -97,14 +97,14 @@ namespace Minibusiness.Bill
         /// <summary>
         /// Each total is quantity times its own price, e.g. qty 3 at price 2.50 gives total 7.50.
         /// </summary>
-        public void calcAllTotal(IHashObject data)
+        public void CalcAllTotal(IHashObject data)
         {
           
-            _calcTotal(data);
+            CalcTotal(data);
            
-            _calcDiscountTotal(data);
+            CalcDiscountTotal(data);
 
-            _calcTaxTotal(data);
+            CalcTaxTotal(data);
         }
 
 
@@ -119,7 +119,7 @@ namespace Minibusiness.Bill
             return canQty;
         }
 
-        public void _calcTaxTotal(IHashObject data)
+        public void CalcTaxTotal(IHashObject data)
         {
             if (!CheckAvailQty(data,"taxtotal")) return;
             if (data.ContainsKey("taxprice") && data.ContainsKey("qty"))
@@ -128,7 +128,7 @@ namespace Minibusiness.Bill
             }
         }
 
-        public void _calcDiscountTotal(IHashObject data)
+        public void CalcDiscountTotal(IHashObject data)
         {
             if (!CheckAvailQty(data, "discounttotal")) return;
             if (data.ContainsKey("discountprice") && data.ContainsKey("qty"))
@@ -138,7 +138,7 @@ namespace Minibusiness.Bill
             
         }
 
-        public void _calcTotal(IHashObject data)
+        public void CalcTotal(IHashObject data)
         {
             if (!CheckAvailQty(data, "total")) return;
             if (data.ContainsKey("price") && data.ContainsKey("qty"))

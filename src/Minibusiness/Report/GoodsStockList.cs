@@ -106,7 +106,7 @@ namespace Minibusiness.Report
                         ulong nodeid;
                         // When the tree is hidden or nothing is selected, category 0 is sent with
                         // the warehouse filter.
-                        if ( tree.tree.SelectedNode == null || tree.tree.SelectedNode.Data == null || !tree.IsVisiable)
+                        if ( tree.tree.SelectedNode == null || tree.tree.SelectedNode.Data == null || !tree.IsVisible)
                                 nodeid = 0;
                         else
                         {
@@ -129,7 +129,7 @@ namespace Minibusiness.Report
                         if(this.list.Text=="列表")
                         {
                                 //隐藏树
-                                this.tree.IsVisiable = false;
+                                this.tree.IsVisible = false;
                                 this.list.Text = "分组";
                                 // Collapses the tree's width as well as hiding it, and group mode
                                 // restores a width of 200.
@@ -154,7 +154,7 @@ namespace Minibusiness.Report
                         }
                         else
                         {
-                                this.tree.IsVisiable = true;
+                                this.tree.IsVisible = true;
                                 this.list.Text = "列表";
                                 this.tree.Width = 200;
                                 // Returning to group mode filters by the selected category, but

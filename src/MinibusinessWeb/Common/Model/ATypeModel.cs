@@ -95,6 +95,6 @@ namespace MinibusinessWeb.Common.Model
         ///<summary>
         /// 初期余额
         ///</summary>
-        public static string Initotal = "initotal";
+        public static string IniTotal = "initotal";
     }
 }
